@@ -1,0 +1,6 @@
+using System.Collections;
+
+internal class ImageTypeCache
+{
+    internal static Hashtable Indexes;
+}

@@ -1,0 +1,12 @@
+using Jallavik.ASM.AssetConfig;
+using Jallavik.ASM.PluginManager;
+
+namespace Jallavik.ASM.OfficeDocuments
+{
+    public class OfficeSearch : AssetSearch
+    {
+        protected internal OfficeSearch(SearchRequestData searchData) : base(searchData)
+        {
+        }
+    }
+}
