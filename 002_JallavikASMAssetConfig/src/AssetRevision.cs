@@ -144,7 +144,7 @@ namespace Jallavik.ASM.AssetConfig
         {
             // Retrieve Current Content
             Database database = new DatabaseProviderFactory().CreateDefault();
-            DbCommand dbCommand = database.GetStoredProcCommand("get_assetrev_status_rec");
+            DbCommand dbCommand = database.GetStoredProcCommand("get_assetrev_label_rec");
             database.AddInParameter(dbCommand, "inAssetId", DbType.String, assetId);
             database.AddInParameter(dbCommand, "inLabel", DbType.String, label);
 
