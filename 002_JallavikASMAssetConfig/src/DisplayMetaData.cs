@@ -5,7 +5,6 @@
  * IDs. The base type is serialized in the urn:jallavik.assetconfig XML namespace.
  */
 using System.Xml.Serialization;
-using Jallavik.ASM.AssetConfig.Common;
 
 namespace Jallavik.ASM.AssetConfig
 {
@@ -14,8 +13,43 @@ namespace Jallavik.ASM.AssetConfig
     {
         private UIType _uiType = UIType.html;
         private bool _isMultiple = true;
+        private string _root;
+        private string _appName;
+        private string _protocol;
+        private string _serverName;
+        private string _machineName;
         public DisplayMetaData()
         { 
+        }
+
+        public string Root
+        {
+            get { return _root; }
+            set { _root = value; }
+        }
+
+        public string AppName
+        {
+            get { return _appName; }
+            set { _appName = value; }
+        }
+
+        public string Protocol
+        {
+            get { return _protocol; }
+            set { _protocol = value; }
+        }
+
+        public string ServerName
+        {
+            get { return _serverName; }
+            set { _serverName = value; }
+        }
+
+        public string MachineName
+        {
+            get { return _machineName; }
+            set { _machineName = value; }
         }
 
         public UIType UIType
