@@ -5,7 +5,7 @@ namespace Jallavik.ASM.UnknownDocuments
 {
 	public class Unknown : AbstractAssetManagement
 	{
-        public override bool Retrieve(AssetData asset, enInstanceType instanceType, string param, string destFileName)
+        public override bool Retrieve(AssetData asset, InstanceType instanceType, string param, string destFileName)
 		{
 		    UnknownAsset assetObj = new UnknownAsset(asset);
                 return assetObj.Retrieve(asset, instanceType, param, destFileName);
@@ -17,11 +17,11 @@ namespace Jallavik.ASM.UnknownDocuments
 			
 			switch (displayData.UIType)
 			{
-				case enUIType.Html :
+				case UIType.html:
 					return display.GetEditHtml(asset, displayData);
-				case enUIType.Snippet :
+				case UIType.snippet:
 					return display.GetEditSnippet(asset, displayData);
-				case enUIType.Url :	
+				case UIType.url:	
 					return display.GetEditUrl(asset, displayData);
 				default :
 					return "";
@@ -34,11 +34,11 @@ namespace Jallavik.ASM.UnknownDocuments
 			
 			switch (displayData.UIType)
 			{
-				case enUIType.Html :
+				case UIType.html:
 					return display.GetAddHtml(displayData);
-				case enUIType.Snippet :
+				case UIType.snippet:
 					return display.GetAddSnippet(displayData);
-				case enUIType.Url :	
+				case UIType.url:	
 					return display.GetAddUrl(displayData);
 				default :
 					return "";
@@ -51,11 +51,11 @@ namespace Jallavik.ASM.UnknownDocuments
 			
 			switch (displayViewData.UIType)
 			{
-				case enUIType.Html :
+				case UIType.html:
 					return display.GetViewHtml(asset, displayViewData);
-				case enUIType.Snippet :
+				case UIType.snippet:
 					return display.GetViewSnippet(asset, displayViewData);
-				case enUIType.Url :	
+				case UIType.url:	
 					return display.GetViewUrl(asset, displayViewData);
 				default :
 					return "";
@@ -68,11 +68,11 @@ namespace Jallavik.ASM.UnknownDocuments
 			
 			switch (displayViewData.UIType)
 			{
-				case enUIType.Html :
+				case UIType.html:
 					return display.GetViewHtml(asset, revision, displayViewData);
-				case enUIType.Snippet :
+				case UIType.snippet:
 					return display.GetViewSnippet(asset, revision, displayViewData);
-				case enUIType.Url :	
+				case UIType.url:	
 					return display.GetViewUrl(asset, revision, displayViewData);
 				default :
 					return "";

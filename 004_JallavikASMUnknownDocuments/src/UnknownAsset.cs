@@ -11,7 +11,7 @@ namespace Jallavik.ASM.UnknownDocuments
     /// <remarks>Create a constructor, and two public methods:
     /// 1)	Constructor(AssetData asset)
     /// 2)  constructor(AssetMetaData assetMetaData)
-    /// 3)	bool retrieve(AssetData asset, Jallavik.ASM.AssetConfig.enInstanceType instanceType, string param, string destFileName)
+    /// 3)	bool retrieve(AssetData asset, Jallavik.ASM.AssetConfig.InstanceType instanceType, string param, string destFileName)
     /// 4)	bool handlePublish(AssetData asset)
     /// 
     /// constructor:
@@ -70,7 +70,7 @@ namespace Jallavik.ASM.UnknownDocuments
             string uploadStorageLoc = asset.Storage + "/" + asset.Name;
             if (File.Exists(uploadStorageLoc))
             {
-                File.Copy(uploadStorageLoc, DocumentManagement.Instance.PublishStorageLoc + destFileName, true);
+                File.Copy(uploadStorageLoc, DocumentManagerData.Instance.PublishStorageLoc + destFileName, true);
             }
             else
             {
@@ -91,7 +91,7 @@ namespace Jallavik.ASM.UnknownDocuments
         /// <param name="param">currently not used.</param>
         /// <param name="destFileName">The destination storage location where the asset should be downloaded.</param>
         /// <returns>boolean</returns>
-        public bool Retrieve(AssetData asset, enInstanceType instanceType, string param, string destFileName)
+        public bool Retrieve(AssetData asset, InstanceType instanceType, string param, string destFileName)
         {
             return true;
         }

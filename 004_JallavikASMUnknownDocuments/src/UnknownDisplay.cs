@@ -3,6 +3,7 @@ namespace Jallavik.ASM.UnknownDocuments
     using System;
     using System.Text;
     using Jallavik.ASM.AssetConfig;
+    using Jallavik.ASM.AssetConfig.Utilities;
     using Jallavik.ASM.PluginManager;
 
     /// <summary>
@@ -42,7 +43,7 @@ namespace Jallavik.ASM.UnknownDocuments
             strhtml += "EktAsset.parameters.Application = \"" + displayData.AppName + "\";\r\n";
             strhtml += "EktAsset.parameters.DomainName = \"" + displayData.MachineName + "\";\r\n";
             strhtml += "EktAsset.parameters.Multiple = \"2\";\r\n";
-            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagement.Instance.FileTypes + "\";\r\n";
+            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
             strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
             strhtml += "}\r\n//-->\r\n</script>\r\n ";
 
@@ -75,7 +76,7 @@ namespace Jallavik.ASM.UnknownDocuments
             strhtml += "EktAsset.parameters.TID = \"" + strStoreName + "\";\r\n";
             strhtml += "EktAsset.parameters.Application = \"" + displayData.AppName + "\";\r\n";
             strhtml += "EktAsset.parameters.DomainName = \"" + displayData.MachineName + "\";\r\n";
-            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagement.Instance.FileTypes + "\";\r\n";
+            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
             if (displayData.Multiple == true)
             {
                 strhtml += "EktAsset.parameters.Multiple = \"1\";\r\n";
@@ -104,17 +105,17 @@ namespace Jallavik.ASM.UnknownDocuments
             string destFileName;
             switch (displayViewMeta.InstanceType)
             {
-                case enInstanceType.Published:
+                case InstanceType.publish:
                     // fetch asset from public feed?
                     destFileName = asset.ID + "." + strExt;
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + DocumentManagement.Instance.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
+                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
                         + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
-                case enInstanceType.History:
+                case InstanceType.version:
                     strhtml += "<script language=\"JavaScript1.2\" src=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName
                         + "EktAsset/ektmassupload.js\"></script>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:330px; width:1px; float:right\"></div>\r\n";
@@ -132,7 +133,7 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
                     strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
                     strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
-                    strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagement.Instance.FileTypes + "\";\r\n";
+                    strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
                     strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
                     strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
                     strhtml += "}\r\n//-->\r\n</script> \r\n";
@@ -140,9 +141,6 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
-                case enInstanceType.Dormant:
-                case enInstanceType.Active:
-                case enInstanceType.Unknown:
                 default:
                     strhtml += "<script language=\"JavaScript1.2\" src=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName
                         + "EktAsset/ektmassupload.js\"></script>\r\n";
@@ -160,7 +158,7 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
                     strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
                     strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
-                    strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagement.Instance.FileTypes + "\";\r\n";
+                    strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
                     strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
                     strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
                     strhtml += "}\r\n//-->\r\n</script> \r\n";
@@ -203,7 +201,7 @@ namespace Jallavik.ASM.UnknownDocuments
             strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
             strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
             strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
-            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagement.Instance.FileTypes + "\";\r\n";
+            strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
             strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
             strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
             strhtml += "}\r\n//-->\r\n</script> \r\n";
@@ -248,19 +246,16 @@ namespace Jallavik.ASM.UnknownDocuments
 
             switch (displayViewMeta.InstanceType)
             {
-                case enInstanceType.Published:
+                case InstanceType.publish:
                     // FetchAsset from the public store?
                     destFileName = asset.ID + "." + ConfigManager.GetExtensionFromName(asset.Handle);
-                    strURL = ((DisplayMetaData)displayViewMeta).Root + DocumentManagement.Instance.PublishStorageName + destFileName;
+                    strURL = ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName;
                     break;
-                case enInstanceType.History:
+                case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
                     strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
                         + asset.ID + "&version=" + displayViewMeta.Param;
                     break;
-                case enInstanceType.Dormant:
-                case enInstanceType.Active:
-                case enInstanceType.Unknown:
                 default:
                     strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID=" + asset.ID;
                     break;
@@ -345,23 +340,20 @@ namespace Jallavik.ASM.UnknownDocuments
 
             switch (displayViewMeta.InstanceType)
             {
-                case enInstanceType.Published:
+                case InstanceType.publish:
                     destFileName = asset.ID + "." + strExt;
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + DocumentManagement.Instance.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
+                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
                         + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
-                case enInstanceType.History:
+                case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
                     strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
                         + asset.ID + "&version=" + displayViewMeta.Param + "\">" + HtmlText(asset.Handle) + "</a>";
                     break;
-                case enInstanceType.Dormant:
-                case enInstanceType.Active:
-                case enInstanceType.Unknown:
                 default:
                     strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID="
                         + asset.ID + "\">" + HtmlText(asset.Handle) + "</a>";

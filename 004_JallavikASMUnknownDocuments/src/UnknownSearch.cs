@@ -12,7 +12,7 @@ namespace Jallavik.ASM.UnknownDocuments
         /// Constructor for the search.
         /// </summary>
         /// <param name="searchData">The search data.</param>
-        protected internal UnknownSearch(SearchRequestData searchData)
+        protected internal UnknownSearch(AssetSearchRequestData searchData)
             : base(searchData)
         { }
     }

@@ -9,7 +9,7 @@ namespace Jallavik.ASM.OfficeDocuments
 		{
 		}
 
-        public override bool Retrieve(AssetData asset, enInstanceType instanceType, string param, string destFileName)
+        public override bool Retrieve(AssetData asset, InstanceType instanceType, string param, string destFileName)
         {
             OfficeAsset oAsset = new OfficeAsset(asset);
             bool success = oAsset.Retrieve(asset, instanceType, param, destFileName);
@@ -21,11 +21,11 @@ namespace Jallavik.ASM.OfficeDocuments
             OfficeDisplay oDisplay = new OfficeDisplay();
             switch(displayData.UIType)
             {
-                case enUIType.HTML:
+                case UIType.html:
                     return oDisplay.GetEditHtml(asset, displayData);
-                case enUIType.Snippet:
+                case UIType.snippet:
                     return oDisplay.GetEditSnippet(asset, displayData);
-                case enUIType.URL:
+                case UIType.url:
                     return oDisplay.GetEditUrl(asset, displayData);
                 default:
                     return "";
@@ -37,11 +37,11 @@ namespace Jallavik.ASM.OfficeDocuments
             OfficeDisplay oDisplay = new OfficeDisplay();
             switch(displayData.UIType)
             {
-                case enUIType.HTML:
+                case UIType.html:
                     return oDisplay.GetAddHtml(displayData);
-                case enUIType.Snippet:
+                case UIType.snippet:
                     return oDisplay.GetAddSnippet(displayData);
-                case enUIType.URL:
+                case UIType.url:
                     return oDisplay.GetAddUrl(displayData);
                 default:
                     return "";
@@ -53,11 +53,11 @@ namespace Jallavik.ASM.OfficeDocuments
             OfficeDisplay oDisplay = new OfficeDisplay();
             switch(displayViewData.UIType)
             {
-                case enUIType.HTML:
+                case UIType.html:
                     return oDisplay.GetViewHtml(asset, displayViewData);
-                case enUIType.Snippet:
+                case UIType.snippet:
                     return oDisplay.GetViewSnippet(asset, displayViewData);
-                case enUIType.URL:
+                case UIType.url:
                     return oDisplay.GetViewUrl(asset, displayViewData);
                 default:
                     return "";
@@ -69,11 +69,11 @@ namespace Jallavik.ASM.OfficeDocuments
             OfficeDisplay oDisplay = new OfficeDisplay();
             switch (displayViewData.UIType)
             {
-                case enUIType.HTML:
+                case UIType.html:
                     return oDisplay.GetViewHtml(asset, revision, displayViewData);
-                case enUIType.Snippet:
+                case UIType.snippet:
                     return oDisplay.GetViewSnippet(asset, revision, displayViewData);
-                case enUIType.URL:
+                case UIType.url:
                     return oDisplay.GetViewUrl(asset, revision, displayViewData);
                 default:
                     return "";

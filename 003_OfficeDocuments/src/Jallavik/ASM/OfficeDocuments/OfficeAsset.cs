@@ -20,7 +20,7 @@ namespace Jallavik.ASM.OfficeDocuments
 			string fromFile = asset.Storage + "/" + asset.Name;
 			if (File.Exists(fromFile))
 			{
-				File.Copy(fromFile , DocumentManagement.Instance.PublishStorageLoc + toFile, true);
+				File.Copy(fromFile , DocumentManagerData.Instance.PublishStorageLoc + toFile, true);
 			}
 			else
 			{
@@ -28,7 +28,7 @@ namespace Jallavik.ASM.OfficeDocuments
 			}
 			return true;
 		}
-		public bool Retrieve(AssetData asset, enInstanceType instanceType, string param, string destFileName)
+		public bool Retrieve(AssetData asset, InstanceType instanceType, string param, string destFileName)
 		{
 			return true;
 		}

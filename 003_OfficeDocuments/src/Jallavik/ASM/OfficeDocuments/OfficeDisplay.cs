@@ -1,4 +1,5 @@
 using Jallavik.ASM.AssetConfig;
+using Jallavik.ASM.AssetConfig.Utilities;
 using Jallavik.ASM.PluginManager;
 using System.Net;
 using System.Text;
@@ -66,18 +67,18 @@ namespace Jallavik.ASM.OfficeDocuments
 			string fileName;
 			switch(displayViewMeta.InstanceType)
 			{
-				case enInstanceType.Publish:
+				case InstanceType.publish:
 				{
 					fileName = asset.ID + "." + extension;
 					htmlStr += "<title>" + WebUtility.HtmlEncode(asset.Handle) + "</title>\r\n";
 					htmlStr += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-					htmlStr += "<iframe src=\"" + displayViewMeta.Root + DocumentManagement.Instance.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
+					htmlStr += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
 					htmlStr += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 				}
 					break;
-				case enInstanceType.History:
+				case InstanceType.version:
 				{
-					if(DocumentManagement.Instance.ViewType == "document")
+					if(DocumentManagerData.Instance.ViewType == "document")
 					{
 						htmlStr += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/ektasset.js\"></script>\r\n";
 					}
@@ -99,7 +100,7 @@ namespace Jallavik.ASM.OfficeDocuments
 					htmlStr += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
 					htmlStr += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
 					htmlStr += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
-					if(DocumentManagement.Instance.ViewType != "document")
+					if(DocumentManagerData.Instance.ViewType != "document")
 					{
 						htmlStr += "EktAsset.parameters.Multiple = \"3\";\r\n";
 					}
@@ -110,7 +111,7 @@ namespace Jallavik.ASM.OfficeDocuments
 					break;
 				default:
 				{
-					if(DocumentManagement.Instance.ViewType == "document")
+					if(DocumentManagerData.Instance.ViewType == "document")
 					{
 						htmlStr += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/ektasset.js\"></script>\r\n";
 					}
@@ -131,7 +132,7 @@ namespace Jallavik.ASM.OfficeDocuments
 					htmlStr += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
 					htmlStr += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
 					htmlStr += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
-					if(DocumentManagement.Instance.ViewType != "document")
+					if(DocumentManagerData.Instance.ViewType != "document")
 					{
 						htmlStr += "EktAsset.parameters.Multiple = \"3\";\r\n";
 					}
@@ -149,7 +150,7 @@ namespace Jallavik.ASM.OfficeDocuments
 			string htmlStr = "";
 			string extension = ConfigManager.GetExtensionFromName(asset.Handle);
 			htmlStr = "";
-			if(DocumentManagement.Instance.ViewType == "document")
+			if(DocumentManagerData.Instance.ViewType == "document")
 			{
 				htmlStr += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/ektasset.js\"></script>\r\n";
 			}
@@ -171,7 +172,7 @@ namespace Jallavik.ASM.OfficeDocuments
 			htmlStr += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
 			htmlStr += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
 			htmlStr += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
-			if(DocumentManagement.Instance.ViewType != "document")
+			if(DocumentManagerData.Instance.ViewType != "document")
 			{
 				htmlStr += "EktAsset.parameters.Multiple = \"3\";\r\n";
 			}
@@ -199,13 +200,13 @@ namespace Jallavik.ASM.OfficeDocuments
 			string fileName;
 			switch(displayViewMeta.InstanceType)
 			{
-				case enInstanceType.Publish:
+				case InstanceType.publish:
 				{
 					fileName = asset.ID + "." + ConfigManager.GetExtensionFromName(asset.Handle);
-					htmlStr = displayViewMeta.Root + DocumentManagement.Instance.PublishStorageName + fileName;
+					htmlStr = displayViewMeta.Root + UrlHelper.PublishStorageName + fileName;
 				}
 				break;
-				case enInstanceType.History:
+				case InstanceType.version:
 				{
 					htmlStr = displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID=" + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param);
 				}
@@ -248,17 +249,17 @@ namespace Jallavik.ASM.OfficeDocuments
 			string fileName;
 			switch(displayViewMeta.InstanceType)
 			{
-				case enInstanceType.Publish:
+				case InstanceType.publish:
 				{
 					fileName = asset.ID + "." + ConfigManager.GetExtensionFromName(asset.Handle);
 					htmlStr += "<title>" + WebUtility.HtmlEncode(asset.Handle) + "</title>\r\n";
 					htmlStr += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-					htmlStr += "<iframe src=\"" + displayViewMeta.Root + DocumentManagement.Instance.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) +
+					htmlStr += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) +
 						"\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
 					htmlStr += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 				}
 					break;
-				case enInstanceType.History:
+				case InstanceType.version:
 				{
 					htmlStr = "<a href=\"" + displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID=" + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param) + "\">" +
 								WebUtility.HtmlEncode(asset.Handle) + "</a>";

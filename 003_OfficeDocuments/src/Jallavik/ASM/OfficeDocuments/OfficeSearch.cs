@@ -5,7 +5,7 @@ namespace Jallavik.ASM.OfficeDocuments
 {
     public class OfficeSearch : AssetSearch
     {
-        protected internal OfficeSearch(SearchRequestData searchData) : base(searchData)
+        protected internal OfficeSearch(AssetSearchRequestData searchData) : base(searchData)
         {
         }
     }
