@@ -1,5 +1,4 @@
 using System.Web;
-using Jallavik.ASM.Common;
 
 using ICSharpCode.SharpZipLib.Zip;
 

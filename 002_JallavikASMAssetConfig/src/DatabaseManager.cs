@@ -13,7 +13,6 @@ namespace Jallavik.ASM.AssetConfig
     using System.Data;
     using System.Data.Common;
     using System.Xml.Serialization;
-    using Jallavik.ASM.AssetConfig.Common;
     using Jallavik.Storage;
     using Microsoft.Practices.EnterpriseLibrary.Data;
 

@@ -15,7 +15,6 @@ using System.Web.Configuration;
 using System.Web;
 using Microsoft.Practices.EnterpriseLibrary.Common.Configuration;
 using Jallavik.ASM.AssetConfig.Utilities;
-using Jallavik.ASM.AssetConfig.Common;
 using Jallavik.WindowsServices.Common;
 
 namespace Jallavik.ASM.AssetConfig

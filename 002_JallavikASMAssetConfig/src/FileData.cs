@@ -1,7 +1,6 @@
 /*
  * Declares FileData, an empty file record with only a parameterless constructor.
  */
-using Jallavik.ASM.AssetConfig.Common;
 using System.Xml.Serialization;
 using Jallavik.ASM.AssetConfig.Utilities;
 

@@ -6,8 +6,6 @@
 using System;
 using System.Xml.Serialization;
 using Jallavik.ASM.AssetConfig.Utilities;
-using Jallavik.ASM.AssetConfig.Common;
-using Jallavik.ASM.AssetConfig.FileMigrationV35;
 
 namespace Jallavik.ASM.AssetConfig
 {

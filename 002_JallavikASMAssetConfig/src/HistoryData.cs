@@ -4,7 +4,6 @@
  * serialized in the urn:jallavik.assetconfig XML namespace.
  */
 using System;
-using Jallavik.ASM.AssetConfig.Common;
 using System.Xml.Serialization;
 
 namespace Jallavik.ASM.AssetConfig

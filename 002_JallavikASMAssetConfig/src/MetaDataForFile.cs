@@ -1,7 +1,6 @@
 /*
  * Holds one metadata name and value for a file, with the metadata type kept as a separate string.
  */
-using Jallavik.ASM.AssetConfig.Common;
 using System.Xml.Serialization;
 
 namespace Jallavik.ASM.AssetConfig

@@ -4,10 +4,9 @@ namespace Jallavik.ASM.AssetConfig
     using System.Collections.Generic;
     using System.Web;
     using System.IO;
-    using SharpZipLib2;
-    using SharpZipLib2.SharpZipLib.Zip;
-    using SharpZipLib2.SharpZipLib.Zip.Compression.Streams;
-    using Jallavik.ASM.Common;
+    using ICSharpCode.SharpZipLib;
+    using ICSharpCode.SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
     #region Enumerations
 
@@ -1546,7 +1545,7 @@ namespace Jallavik.ASM.AssetConfig
 
                     uint rawSize = m_fileSize - 8;
                     MemoryStream ms = new MemoryStream(inflateBuf);
-                    InflaterInputStream infStream = new InflaterInputStream(ms, new SharpZipLib2.SharpZipLib.Zip.Compression.Inflater(), (int)m_inputFile.Length - 8);
+                    InflaterInputStream infStream = new InflaterInputStream(ms, new ICSharpCode.SharpZipLib.Zip.Compression.Inflater(), (int)m_inputFile.Length - 8);
 
                     // inflate up to the declared size, growing only with the data actually produced
                     MemoryStream inflated = new MemoryStream();
