@@ -304,8 +304,23 @@ namespace Jallavik.ASM.AssetConfig
             return this;
         }
 
+        /// <summary>
+        /// Removes each record with astdata_delete. As in CreateAssets, one failed delete does not
+        /// stop the others; its message is kept in that record's Error.
+        /// </summary>
         public void RemoveAssets()
         {
+            for (int i = 0; i < this.Count; i++)
+            {
+                try
+                {
+                    ((AssetData)this[i]).Remove();
+                }
+                catch (Exception ex)
+                {
+                    ((AssetData)this[i]).Error = ex.Message;
+                }
+            }
         }
 
         /// <summary>
