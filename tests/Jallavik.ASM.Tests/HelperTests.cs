@@ -16,6 +16,8 @@ namespace Jallavik.ASM.Tests
             Assert.Equal("Nospacehere", Text.TruncateText("Nospacehere", 3));
             Assert.Equal("a  b", Text.TruncateText("a <b>b", 10));
             Assert.Equal("http://site.example/", Text.EnsureTrailingSlash("http://site.example"));
+            Assert.Equal("http://site.example/", Text.EnsureTrailingSlash("http://site.example/"));
+            Assert.Equal("/", Text.EnsureTrailingSlash("/"));
             Assert.Equal("c:\\inetpub\\", Text.EnsureTrailingSlash("c:\\inetpub"));
             Assert.Equal("c:\\inetpub\\", Text.EnsureTrailingSlash("c:\\inetpub\\"));
         }

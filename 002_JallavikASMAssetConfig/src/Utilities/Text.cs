@@ -83,7 +83,7 @@ namespace Jallavik.ASM.AssetConfig.Utilities
 			if ((stringThatNeedsTrailingSlash.StartsWith ("http://") || stringThatNeedsTrailingSlash.StartsWith ("https://") || stringThatNeedsTrailingSlash.IndexOf ("/") > 0) && (! stringThatNeedsTrailingSlash.EndsWith ("/")))
 				return stringThatNeedsTrailingSlash + "/";
 
-			if (! stringThatNeedsTrailingSlash.EndsWith ("\\")) return stringThatNeedsTrailingSlash + "\\";
+			if (! stringThatNeedsTrailingSlash.EndsWith ("\\") && ! stringThatNeedsTrailingSlash.EndsWith ("/")) return stringThatNeedsTrailingSlash + "\\";
 
 			return stringThatNeedsTrailingSlash;
 
