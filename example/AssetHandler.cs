@@ -33,15 +33,20 @@ namespace Jallavik.ASM.Example
             string siteAddress = UrlHelper.GetAssetManagementUrl();
             string extension = ConfigManager.GetExtensionFromName(file).ToLowerInvariant();
             AbstractAssetManagement[] plugins = { new Documents(), new Unknown() };
-            AbstractAssetManagement plugin = plugins.FirstOrDefault(p => Mime(p, siteAddress, extension) != null)
-                ?? plugins.First(p => Mime(p, siteAddress, "*") != null);
+            AddOnInfo[] infos = plugins.Select(p => p.GetInformation(siteAddress)).ToArray();
+            int chosen = Array.FindIndex(infos, i => Mime(i, extension) != null);
+            if (chosen < 0)
+            {
+                chosen = Array.FindIndex(infos, i => Mime(i, "*") != null);
+            }
+            AbstractAssetManagement plugin = plugins[chosen];
 
             AssetData asset = new AssetData();
             asset.ID = ConfigManager.GetNameForStore();
             asset.Handle = asset.Name = Path.GetFileName(file);
             asset.Storage = Path.GetDirectoryName(file);
             asset.Size = (int)new FileInfo(file).Length;
-            asset.MimeType = (Mime(plugin, siteAddress, extension) ?? Mime(plugin, siteAddress, "*")).MimeType;
+            asset.MimeType = (Mime(infos[chosen], extension) ?? Mime(infos[chosen], "*")).MimeType;
             asset.Version = "1";
             asset.AssetStatus = AssetStatus.checkedIn;
             asset.ClientID = config.ServerID;
@@ -55,7 +60,7 @@ namespace Jallavik.ASM.Example
             view.Protocol = UrlHelper.GetProtocol();
             view.ServerName = UrlHelper.GetHost();
             view.MachineName = config.UserDomain;
-            context.Response.Write(plugin.GetInformation(siteAddress).CommonName + " view of asset " + asset.ID + " on server " + config.ServerID + ":\n");
+            context.Response.Write(infos[chosen].CommonName + " view of asset " + asset.ID + " on server " + config.ServerID + ":\n");
             context.Response.Write(plugin.GetViewUI(asset, view) + "\n");
 
             string published = asset.ID + "." + ConfigManager.GetExtensionFromName(asset.Handle);
@@ -69,9 +74,9 @@ namespace Jallavik.ASM.Example
             }
         }
 
-        private static AddOnMime Mime(AbstractAssetManagement plugin, string siteAddress, string extension)
+        private static AddOnMime Mime(AddOnInfo info, string extension)
         {
-            return plugin.GetInformation(siteAddress).AddOnMimeList.FirstOrDefault(m => m.Extension == extension);
+            return info.AddOnMimeList.FirstOrDefault(m => m.Extension == extension);
         }
     }
 }
