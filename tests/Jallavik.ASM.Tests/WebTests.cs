@@ -13,7 +13,10 @@ namespace Jallavik.ASM.Tests
     // runs each check inside a request to it, as the asset server does.
     public class WebTests
     {
-        private static readonly Lazy<Site> host = new Lazy<Site>(() =>
+        private static readonly Lazy<Site> host = new Lazy<Site>(() => Host("/"));
+        private static readonly Lazy<Site> virtualDirectory = new Lazy<Site>(() => Host("/asm"));
+
+        private static Site Host(string virtualPath)
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(folder, "bin"));
@@ -22,8 +25,8 @@ namespace Jallavik.ASM.Tests
             {
                 File.Copy(dll, Path.Combine(folder, "bin", Path.GetFileName(dll)));
             }
-            return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), "/", folder);
-        });
+            return (Site)ApplicationHost.CreateApplicationHost(typeof(Site), virtualPath, folder);
+        }
 
         public class Site : MarshalByRefObject
         {
@@ -49,6 +52,13 @@ namespace Jallavik.ASM.Tests
                     (servers - new ServerData().GetAllServerIDs().Length).ToString(), config.FileTypes, config.StorageLocation,
                     config.LoadBalanced.ToString(), config.UserDomain, config.WebSharePath, config.WebApp, config.PublishStorageLoc
                 };
+            }
+
+            public string[] ApplicationPathAndServerID()
+            {
+                InRequest("localhost", 80, false);
+                DocumentManagerData.Instance = null;
+                return new[] { UrlHelper.GetApplicationPath(), DocumentManagerData.Instance.ServerID };
             }
 
             public string[] Urls(string server, int port, bool secure, string privateFile)
@@ -106,6 +116,14 @@ namespace Jallavik.ASM.Tests
             Assert.Equal("http://assets.example/assetmanagement/share/", r[8]);
             Assert.Equal("https://assets.example/ws/", r[9]);
             Assert.Equal("d:\\publish\\", r[10]);
+        }
+
+        [Fact]
+        public void SiteAtAVirtualDirectoryLoadsItsConfiguration()
+        {
+            string[] r = virtualDirectory.Value.ApplicationPathAndServerID();
+            Assert.Equal("/asm/", r[0]);
+            Assert.NotEmpty(r[1]);
         }
 
         [Fact]

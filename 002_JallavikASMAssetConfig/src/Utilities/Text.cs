@@ -80,7 +80,7 @@ namespace Jallavik.ASM.AssetConfig.Utilities
 		/// <returns>locationName/Anchor that has been encoded and replaced with trailing slash as needed</returns>
 		public static string EnsureTrailingSlash (string stringThatNeedsTrailingSlash)
 		{
-			if ((stringThatNeedsTrailingSlash.StartsWith ("http://") || stringThatNeedsTrailingSlash.StartsWith ("https://") || stringThatNeedsTrailingSlash.IndexOf ("/") > 0) && (! stringThatNeedsTrailingSlash.EndsWith ("/")))
+			if ((stringThatNeedsTrailingSlash.StartsWith ("http://") || stringThatNeedsTrailingSlash.StartsWith ("https://") || stringThatNeedsTrailingSlash.IndexOf ("/") > -1) && (! stringThatNeedsTrailingSlash.EndsWith ("/")))
 				return stringThatNeedsTrailingSlash + "/";
 
 			if (! stringThatNeedsTrailingSlash.EndsWith ("\\") && ! stringThatNeedsTrailingSlash.EndsWith ("/")) return stringThatNeedsTrailingSlash + "\\";
