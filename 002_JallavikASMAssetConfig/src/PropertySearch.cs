@@ -22,9 +22,10 @@ namespace Jallavik.ASM.AssetConfig
 		{
 			if(metadata != null)
 			{
-				string retVal = "";
+				string command = "";
 				for (int index = 0; index < metadata.Length; index++)
 				{
+					string retVal = "";
 					int intVal;
 					double dblVal;
 					int intLoBetVal, intHiBetVal;      // additional variables to complete between functionality of integers
@@ -217,7 +218,7 @@ namespace Jallavik.ASM.AssetConfig
 										{
 											retVal = " AND ( " + metadata[index].MetaDataName + " >= " + intLoBetVal + " AND " + metadata[index].MetaDataName + " <= " + intHiBetVal + ")";
 										}
-										if (DateTime.TryParse(metadata[index].MetaDataLowValue, out dteLoBetVal) && DateTime.TryParse(metadata[index].MetaDataHighValue, out dteHiBetVal))
+										else if (DateTime.TryParse(metadata[index].MetaDataLowValue, out dteLoBetVal) && DateTime.TryParse(metadata[index].MetaDataHighValue, out dteHiBetVal))
 										{
 											retVal = " AND ( " + metadata[index].MetaDataName + " >= '" + dteLoBetVal.Year.ToString() + "/" + dteLoBetVal.Month + "/" + dteLoBetVal.Day.ToString() +
 												"' AND " + metadata[index].MetaDataName + " <= '" + dteHiBetVal.Year.ToString() + "/" + dteHiBetVal.Month + "/" + dteHiBetVal.Day.ToString() + "')";
@@ -244,8 +245,9 @@ namespace Jallavik.ASM.AssetConfig
 							}// switch for any other type
 						}
 					}
+					command += retVal;
 				}
-				return retVal;
+				return command;
 			}
 			else
 				return "";

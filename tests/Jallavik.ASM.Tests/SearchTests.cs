@@ -40,6 +40,12 @@ namespace Jallavik.ASM.Tests
             SearchMetaData write = new SearchMetaData { MetaDataName = "write", CompareType = enComparision.greaterThanEquals, MetaDataLowValue = "2020-01-02" };
             Assert.Contains(" AND ( Write  >= '2020/01/02 00:00:00')" + Order, new AllSearch().GetCommand("", new[] { write }));
 
+            SearchMetaData author = new SearchMetaData { MetaDataName = "docAuthor", CompareType = enComparision.Equals, MetaDataLowValue = "Ann" };
+            Assert.Equal(" AND NOT CONTAINS(DocTitle, '\"it''s\"') AND CONTAINS(DocAuthor,'\"Ann\"')", new PropertySearch().GetCommand(new[] { title, author }));
+
+            SearchMetaData score = new SearchMetaData { MetaDataName = "Score", CompareType = enComparision.lessThanOrGreaterThanEquals, MetaDataLowValue = "1.5", MetaDataHighValue = "9.5" };
+            Assert.Equal(" AND ( Score >= 1.5 AND Score <= 9.5)", new PropertySearch().GetCommand(new[] { score }));
+
             Assert.Equal("", new PropertySearch().GetCommand(null));
         }
     }
