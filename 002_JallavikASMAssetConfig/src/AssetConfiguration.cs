@@ -226,9 +226,9 @@ namespace Jallavik.ASM.AssetConfig
                         string.Compare(term, "near", true) != 0)
                     {
                         newSearch[i] = string.Format("\"{0}\"", term);
-                        cmd += string.Format(boolSearchTemplate, string.Join(" ", newSearch).Replace("'", "''"));
                     }
                 }
+                cmd += string.Format(boolSearchTemplate, string.Join(" ", newSearch).Replace("'", "''"));
             }
 
             if (metadata != null && metadata.Length > 0)

@@ -16,7 +16,8 @@ namespace Jallavik.ASM.Tests
             Assert.Contains("CONTAINS('\"red\" NEAR \"car\"')", new ExactPhraseSearch().GetCommand("red car", null));
             Assert.Contains(" AND FREETEXT('red o''car')" + Order, new FreeTextSearch().GetCommand("red o'car", null));
             Assert.Contains("NOT CONTAINS(", new WithoutSearch().GetCommand("red", null));
-            Assert.Contains("CONTAINS('\"red\" and car')", new BooleanSearch().GetCommand("red and car", null));
+            Assert.Equal(new SearchCommand().GetCommand("", null) + " AND (CONTAINS('\"red\" and \"car\"') OR CONTAINS(DocTitle, '\"red\" and \"car\"'))" + Order,
+                new BooleanSearch().GetCommand("red and car", null));
         }
 
         [Fact]
