@@ -1125,7 +1125,8 @@ namespace Jallavik.ASM.AssetConfig
                         ushort chcode = glyphInfo.piCodeTable[glyph];
                         if (m_fileVersion >= 6)
                         {
-                            m_outputWriter.WriteLine(chcode);
+                            m_outputWriter.Write((char)chcode);
+                            m_outputWriter.Flush();
                         }
                         else
                         {

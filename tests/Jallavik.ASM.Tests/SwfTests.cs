@@ -10,7 +10,8 @@ namespace Jallavik.ASM.Tests
     public class SwfTests
     {
         // Frame rectangle of zero bits, frame rate and count, then a DefineEditText with its
-        // initial text, a DoAction with a GetURL, and the end tag.
+        // initial text, a DoAction with a GetURL, a DefineFont2 of three empty glyphs coded Y, e, s
+        // with a DefineText2 of those glyphs, and the end tag.
         private static byte[] Body()
         {
             MemoryStream body = new MemoryStream();
@@ -19,6 +20,8 @@ namespace Jallavik.ASM.Tests
             Tag(body, 37, edit);
             byte[] url = Ascii("http://site.example/page.html\0\0");
             Tag(body, 12, Concat(new byte[] { 0x83, (byte)url.Length, 0 }, url, new byte[] { 0 }));
+            Tag(body, 48, new byte[] { 1, 0, 0, 0, 0, 3, 0, 8, 0, 10, 0, 12, 0, 14, 0, 0, 0, 0, 0, 0, 0, (byte)'Y', (byte)'e', (byte)'s' });
+            Tag(body, 33, new byte[] { 2, 0, 0, 0, 2, 0, 0x88, 1, 0, 12, 0, 3, 0x18, 0 });
             Tag(body, 0, new byte[0]);
             return body.ToArray();
         }
@@ -84,6 +87,7 @@ namespace Jallavik.ASM.Tests
             }
             string html = Convert(Concat(Header("CWS", body.Length + 8), packed.ToArray()));
             Assert.Contains("Hello Flash", html);
+            Assert.EndsWith("Yes", html);
             Assert.Contains("http://site.example/page.html", html);
         }
 
