@@ -8,7 +8,7 @@ CREATE TABLE servers (
     id VARCHAR(64) NOT NULL PRIMARY KEY,
     site_address VARCHAR(255) NOT NULL,
     active BOOLEAN NOT NULL,
-    callback_url VARCHAR(1024) NOT NULL,
+    callback_url VARCHAR(1024),
     date_modified DATETIME NOT NULL,
     custom_id INT NOT NULL
 ) ENGINE = InnoDB;

@@ -173,7 +173,7 @@ namespace Jallavik.ASM.Tests
         {
             string host = "host-" + server;
             Assert.Null(new ServerData().GetServerData(host));
-            new ServerData { Identification = server, SiteAddress = host }.Create();
+            new ServerData(server, host).Create();
             new ServerData { Identification = " ", SiteAddress = host }.Create();
             Assert.Equal(server, new ServerData().GetServerData(host).Identification);
             Assert.Equal(server, new ServerData().GetServerData(host, "archive").Identification);
