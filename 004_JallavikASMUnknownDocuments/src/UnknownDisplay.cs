@@ -1,6 +1,7 @@
 namespace Jallavik.ASM.UnknownDocuments
 {
     using System;
+    using System.Net;
     using System.Text;
     using Jallavik.ASM.AssetConfig;
     using Jallavik.ASM.AssetConfig.Utilities;
@@ -111,7 +112,7 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
                     strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
-                        + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
+                        + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
@@ -129,7 +130,7 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "EktAsset.parameters.Server = \"" + ((DisplayMetaData)displayViewMeta).ServerName + "\";\r\n";
                     strhtml += "EktAsset.parameters.File = \"" + JsString(asset.Handle) + "\";\r\n";
                     strhtml += "EktAsset.parameters.AssetID = \"" + asset.ID + "\";\r\n";
-                    strhtml += "EktAsset.parameters.VersionID = \"" + displayViewMeta.Param + "\";\r\n";
+                    strhtml += "EktAsset.parameters.VersionID = \"" + JsString(displayViewMeta.Param) + "\";\r\n";
                     strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
                     strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
                     strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
@@ -254,7 +255,7 @@ namespace Jallavik.ASM.UnknownDocuments
                 case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
                     strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
-                        + asset.ID + "&version=" + displayViewMeta.Param;
+                        + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param);
                     break;
                 default:
                     strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID=" + asset.ID;
@@ -345,14 +346,14 @@ namespace Jallavik.ASM.UnknownDocuments
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
                     strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
-                        + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
+                        + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
                 case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
                     strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
-                        + asset.ID + "&version=" + displayViewMeta.Param + "\">" + HtmlText(asset.Handle) + "</a>";
+                        + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param) + "\">" + HtmlText(asset.Handle) + "</a>";
                     break;
                 default:
                     strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID="

@@ -125,7 +125,13 @@ namespace Jallavik.ASM.Tests
             AssetData asset = Asset("a&b.pdf");
             Assert.Equal("<a href=\"http://host.example/am/DownloadAsset.aspx?ID=42\">a&amp;b.pdf</a>", plugin.GetViewUI(asset, View(UIType.html, InstanceType.current)));
             Assert.Contains("<iframe src=\"http://host.example/assets/42.pdf\"", plugin.GetViewUI(asset, View(UIType.html, InstanceType.publish)));
+            Assert.Contains("scrolling=\"yes\"></iframe>", plugin.GetViewUI(asset, View(UIType.snippet, InstanceType.publish)));
             Assert.Contains("&version=v2\">", plugin.GetViewUI(asset, View(UIType.html, InstanceType.version)));
+            DisplayViewMetaData quoted = View(UIType.html, InstanceType.version);
+            quoted.Param = "2 \"final\"";
+            Assert.Contains("&version=2+%22final%22\">", plugin.GetViewUI(asset, quoted));
+            quoted.UIType = UIType.snippet;
+            Assert.Contains("VersionID = \"2 \\u0022final\\u0022\"", plugin.GetViewUI(asset, quoted));
             Assert.Equal("http://host.example/assets/42.pdf", plugin.GetViewUI(asset, View(UIType.url, InstanceType.publish)));
             Assert.Equal("http://host.example/am/DownloadAsset.aspx?ID=42", plugin.GetViewUI(asset, View(UIType.url, InstanceType.label)));
 
