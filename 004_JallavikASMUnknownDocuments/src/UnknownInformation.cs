@@ -79,10 +79,10 @@ namespace Jallavik.ASM.UnknownDocuments
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("image/tiff", "tiff", strImageDir + "Image.gif");
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("image/x-xbitmap", "xbm", strImageDir + "Image.gif");
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("image/x-xpixmap", "xpm", strImageDir + "Image.gif");
-            addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("aimage/x-xwindowdump", "xwd", strImageDir + "Image.gif");
+            addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("image/x-xwindowdump", "xwd", strImageDir + "Image.gif");
 
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("application/x-gzip", "gz", strImageDir + "WinZip.gif");
-            addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("aimage/x-xwindowdump", "xwd", strImageDir + "Image.gif");
+            addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("image/x-xwindowdump", "xwd", strImageDir + "Image.gif");
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("application/zip", "zip", strImageDir + "WinZip.gif");
 
             addinfo.GetListOfMimes()[i++] = base.AddMimeInformation("application/x-shockwave-flash", "swf", strImageDir + "SWF.gif");
