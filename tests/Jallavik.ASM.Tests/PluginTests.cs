@@ -72,6 +72,7 @@ namespace Jallavik.ASM.Tests
             AssetData asset = Asset("Report<1>.doc");
             Assert.Equal("<a href=\"http://host.example/am/DownloadAsset.aspx?ID=42\">Report&lt;1&gt;.doc</a>", plugin.GetViewUI(asset, View(UIType.html, InstanceType.current)));
             Assert.Contains("<iframe src=\"http://host.example/assets/42.doc\"", plugin.GetViewUI(asset, View(UIType.html, InstanceType.publish)));
+            Assert.Contains("scrolling=\"yes\"></iframe>", plugin.GetViewUI(asset, View(UIType.html, InstanceType.publish)));
             Assert.Contains("DownloadAsset.aspx?history=true&ID=42&version=v2\">", plugin.GetViewUI(asset, View(UIType.html, InstanceType.version)));
             Assert.Equal("http://host.example/assets/42.doc", plugin.GetViewUI(asset, View(UIType.url, InstanceType.publish)));
             Assert.Equal("http://host.example/am/DownloadAsset.aspx?history=true&ID=42&version=v2", plugin.GetViewUI(asset, View(UIType.url, InstanceType.version)));

@@ -72,7 +72,7 @@ namespace Jallavik.ASM.OfficeDocuments
 					fileName = asset.ID + "." + extension;
 					htmlStr += "<title>" + WebUtility.HtmlEncode(asset.Handle) + "</title>\r\n";
 					htmlStr += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-					htmlStr += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
+					htmlStr += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
 					htmlStr += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 				}
 					break;
@@ -255,7 +255,7 @@ namespace Jallavik.ASM.OfficeDocuments
 					htmlStr += "<title>" + WebUtility.HtmlEncode(asset.Handle) + "</title>\r\n";
 					htmlStr += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
 					htmlStr += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + fileName + "\" title=\"" + WebUtility.HtmlEncode(asset.Handle) +
-						"\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\">\r\n";
+						"\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
 					htmlStr += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 				}
 					break;
