@@ -51,8 +51,8 @@ namespace Jallavik.ASM.OfficeDocuments
 
             // Works documents
             info.GetListOfMimes()[i++] = AddMimeInformation("application/vnd.ms-works", "wdb", imagePath + "ms-word.gif");
-            info.GetListOfMimes()[i++] = AddMimeInformation("application/vnd.ms-works wks", "wks", imagePath + "ms-word.gif");
-            info.GetListOfMimes()[i++] = AddMimeInformation("application/vnd.ms-works wps", "wps", imagePath + "ms-word.gif");
+            info.GetListOfMimes()[i++] = AddMimeInformation("application/vnd.ms-works", "wks", imagePath + "ms-word.gif");
+            info.GetListOfMimes()[i++] = AddMimeInformation("application/vnd.ms-works", "wps", imagePath + "ms-word.gif");
 
 			return info;
 		}
@@ -77,6 +77,9 @@ namespace Jallavik.ASM.OfficeDocuments
                 t.Add("pub", 12);
                 t.Add("vsd", 13);
                 t.Add("mdb", 14);
+                t.Add("wdb", 0);
+                t.Add("wks", 0);
+                t.Add("wps", 0);
                 ImageTypeCache.Indexes = t;
             }
 
