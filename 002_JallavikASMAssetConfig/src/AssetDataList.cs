@@ -6,7 +6,7 @@
  * filter. CreateAssets then inserts each record whose Error is still empty, SetState pushes one
  * new status to every record and reports the outcome per record, and IndexOf finds a record by id
  * or name. Database failures are not thrown to the caller; they are kept as text on a record or in
- * a result.
+ * a result. Only a read that fails before any record of its pass is read throws the database's error.
  */
 using System;
 using System.Data;
@@ -62,13 +62,20 @@ namespace Jallavik.ASM.AssetConfig
             }
             catch (Exception ex)
             {
+                if (data == null)
+                {
+                    throw;
+                }
                 data.Error = ex.Message;
             }
             finally
             {
                 // Closing in finally releases the reader and its connection whether or not the
                 // read loop failed.
-                outAssets.Close();
+                if (outAssets != null)
+                {
+                    outAssets.Close();
+                }
             }
         }
 
@@ -142,10 +149,11 @@ namespace Jallavik.ASM.AssetConfig
                 }
 
                 IDataReader drAsset = null;
+                data = null;
                 try
                 {
                     // Rows from every pass are appended to the same list; a failure in one pass is
-                    // recorded, and the next pass still runs.
+                    // recorded on that pass's last record, and the next pass still runs.
                     drAsset = dbAsset.ExecuteReader(cmdAsset);
                     while (drAsset.Read())
                     {
@@ -155,11 +163,18 @@ namespace Jallavik.ASM.AssetConfig
                 }
                 catch (Exception ex)
                 {
+                    if (data == null)
+                    {
+                        throw;
+                    }
                     data.Error = ex.Message;
                 }
                 finally
                 {
-                    drAsset.Close();
+                    if (drAsset != null)
+                    {
+                        drAsset.Close();
+                    }
                 }
                 loopCount--;
                 i = i + 80;

@@ -164,6 +164,9 @@ namespace Jallavik.ASM.Tests
             Assert.Equal(85, new AssetDataList(enAssetListType.assetIdsStatus, ids, AssetStatus.published).Count);
             Assert.Empty(new AssetDataList(enAssetListType.assetIdsStatus, ids, AssetStatus.saved).ToArray());
 
+            Assert.Contains("Data too long", Assert.ThrowsAny<Exception>(() => new AssetDataList(new string('x', 65))).Message);
+            Assert.Contains("Data too long", Assert.ThrowsAny<Exception>(() => new AssetDataList(enAssetListType.assetIdsLabel, ids, new string('g', 256))).Message);
+
             onServer.RemoveAssets();
             Assert.Equal(0, new AssetDataList(server).Count);
         }
