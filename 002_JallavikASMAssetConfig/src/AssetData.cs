@@ -420,10 +420,10 @@ namespace Jallavik.ASM.AssetConfig
             Database db = new DatabaseProviderFactory().CreateDefault();
             DbCommand dbCommand = db.GetStoredProcCommand("astdata_update");
             db.AddInParameter(dbCommand, "inId", DbType.String, _id);
-            // newName supplies the handle (extension-corrected in the field, raw in inHandle), and
-            // newHandle supplies the name and the revision handle.
+            // newName supplies the handle (extension-corrected in the field and in inHandle, as
+            // in Create), and newHandle supplies the name and the revision handle.
             _handle = ConfigManager.GetFileWithCorrectExtension(newName);
-            db.AddInParameter(dbCommand, "inHandle", DbType.String, newName);
+            db.AddInParameter(dbCommand, "inHandle", DbType.String, _handle);
              _name = newHandle;
              db.AddInParameter(dbCommand, "inName", DbType.String, newHandle);
              db.AddInParameter(dbCommand, "inLength", DbType.Int32, _size);

@@ -54,7 +54,7 @@ namespace Jallavik.ASM.Tests
             loaded.UpdatePublishName("pub3");
             AssetData updated = Load(asset.ID);
             Assert.Equal("renamed" + server, updated.Name);
-            Assert.Equal("Renamed.DOC", updated.Handle);
+            Assert.Equal("Renamed.doc", updated.Handle);
             Assert.Equal("2", updated.Version);
             Assert.Equal(AssetStatus.saved, updated.AssetStatus);
             Assert.Equal("final", updated.Label);
