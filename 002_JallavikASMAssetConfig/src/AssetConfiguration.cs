@@ -59,12 +59,12 @@ namespace Jallavik.ASM.AssetConfig
 	
     [System.Xml.Serialization.XmlTypeAttribute(Namespace = "urn:jallavik.assetconfig")]
     [System.Xml.Serialization.XmlRootAttribute(Namespace = "urn:jallavik.assetconfig", IsNullable = false)]
-	internal class AssetHistory
+	public class AssetHistory
 	{
 		[System.Xml.Serialization.XmlElementAttribute("AssetRevision")]
-		internal AssetRevision[] _assetRevisionArray;
+		public AssetRevision[] _assetRevisionArray;
 
-		internal AssetHistory()
+		public AssetHistory()
 		{
 			_assetRevisionArray = null;
 		}

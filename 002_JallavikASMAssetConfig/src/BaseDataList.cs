@@ -128,7 +128,7 @@ namespace Jallavik.ASM.AssetConfig
 
         public virtual object Clone()
         {
-            return (new BaseDataList() { dataList = this.dataList });
+            return (new BaseDataList() { dataList = (ArrayList)this.dataList.Clone() });
         }
 
         public virtual object Clone(object list)
@@ -162,7 +162,7 @@ namespace Jallavik.ASM.AssetConfig
 
         public override bool Equals(object obj)
         {
-            return this.dataList.Equals(obj);
+            return (obj is BaseDataList) && this.dataList.Equals(((BaseDataList)obj).dataList);
         }
 
         public override int GetHashCode()
@@ -223,19 +223,19 @@ namespace Jallavik.ASM.AssetConfig
             this.dataList.InsertRange(index, c);
         }
 
-        public virtual void LastIndexOf(object obj)
+        public virtual int LastIndexOf(object obj)
         {
-            this.dataList.LastIndexOf(obj);
+            return this.dataList.LastIndexOf(obj);
         }
 
-        public virtual void LastIndexOf(object obj, int startIndex)
+        public virtual int LastIndexOf(object obj, int startIndex)
         {
-            this.dataList.LastIndexOf(obj);
+            return this.dataList.LastIndexOf(obj, startIndex);
         }
 
-        public virtual void LastIndexOf(object obj, int startIndex, int count)
+        public virtual int LastIndexOf(object obj, int startIndex, int count)
         {
-            this.dataList.LastIndexOf(obj, startIndex, count);
+            return this.dataList.LastIndexOf(obj, startIndex, count);
         }
 
         public virtual void Remove(object obj)

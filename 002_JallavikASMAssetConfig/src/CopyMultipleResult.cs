@@ -2,16 +2,14 @@ namespace Jallavik.ASM.AssetConfig
 {
     public class CopyMultipleResult : CreateMultipleResult
     {
-        private string assetID;
         public CopyMultipleResult():base()
         {
-            assetID = "";
         }
 
         public string AssetID
         {
-            get { return assetID; }
-            set { assetID = value; }
+            get { return _assetid; }
+            set { _assetid = value; }
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Xml.Serialization;
 using Jallavik.ASM.AssetConfig;
 using Jallavik.ASM.AssetConfig.Utilities;
 using Xunit;
@@ -28,6 +29,29 @@ namespace Jallavik.ASM.Tests
             Assert.Equal(AssetStatus.checkedIn, DataUtil.StringToEnum(typeof(AssetStatus), "CHECKEDIN"));
             Assert.Equal(enSearchMeta.searchNone, DataUtil.StringToEnum(typeof(AssetStatus), "nothing"));
             Assert.Equal("c:/store/AssetHistory.xml", DataUtil.MakeHistoryXml("c:/store"));
+            XmlSerializer xml = new XmlSerializer(typeof(AssetHistory));
+            StringWriter history = new StringWriter();
+            xml.Serialize(history, new AssetHistory { _assetRevisionArray = new[] { new AssetRevision { Handle = "3" } } });
+            Assert.Equal("3", ((AssetHistory)xml.Deserialize(new StringReader(history.ToString())))._assetRevisionArray[0].Handle);
+        }
+
+        [Fact]
+        public void AssetListsAndCopyResultsKeepTheirContents()
+        {
+            AssetData asset = new AssetData();
+            AssetDataList list = new AssetDataList();
+            list.Add(asset);
+            list.Add(new AssetData());
+            list.Add(asset);
+            ((BaseDataList)list.Clone()).RemoveAt(0);
+            Assert.Equal(3, list.Count);
+            Assert.True(list.Equals(list));
+            Assert.Equal(2, list.LastIndexOf(asset));
+            Assert.Equal(0, list.LastIndexOf(asset, 1));
+
+            CreateMultipleResult result = new CopyMultipleResult();
+            result.AssetID = "42";
+            Assert.Equal("42", ((CopyMultipleResult)result).AssetID);
         }
 
         [Fact]
