@@ -76,8 +76,11 @@ namespace Jallavik.ASM.AssetConfig
                             instance = config.GetSection("DocumentManagerData") as DocumentManagerData;
 
                             // Must run after instance is assigned, because it writes ServerID onto
-                            // the loaded section.
-                            MakeSureServerExists();
+                            // the loaded section; without the section there is nothing to write to.
+                            if (instance != null)
+                            {
+                                MakeSureServerExists();
+                            }
                         }
                     }
                 }

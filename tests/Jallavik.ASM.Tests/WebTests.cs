@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Web;
 using System.Web.Hosting;
 using Jallavik.ASM.AssetConfig;
@@ -15,12 +16,15 @@ namespace Jallavik.ASM.Tests
     {
         private static readonly Lazy<Site> host = new Lazy<Site>(() => Host("/"));
         private static readonly Lazy<Site> virtualDirectory = new Lazy<Site>(() => Host("/asm"));
+        private static readonly Lazy<Site> withoutSection = new Lazy<Site>(() => Host("/", "DocumentManagerData"));
 
-        private static Site Host(string virtualPath)
+        // Lines of this folder's web.config that contain dropped are left out of the site's copy.
+        private static Site Host(string virtualPath, string dropped = null)
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(folder, "bin"));
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config"), Path.Combine(folder, "web.config"));
+            File.WriteAllLines(Path.Combine(folder, "web.config"), File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "web.config"))
+                .Where(line => dropped == null || !line.Contains(dropped)));
             foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
             {
                 File.Copy(dll, Path.Combine(folder, "bin", Path.GetFileName(dll)));
@@ -59,6 +63,13 @@ namespace Jallavik.ASM.Tests
                 InRequest("localhost", 80, false);
                 DocumentManagerData.Instance = null;
                 return new[] { UrlHelper.GetApplicationPath(), DocumentManagerData.Instance.ServerID };
+            }
+
+            public bool HasConfiguration()
+            {
+                InRequest("localhost", 80, false);
+                DocumentManagerData.Instance = null;
+                return DocumentManagerData.Instance != null;
             }
 
             public string[] Urls(string server, int port, bool secure, string privateFile)
@@ -124,6 +135,7 @@ namespace Jallavik.ASM.Tests
             string[] r = virtualDirectory.Value.ApplicationPathAndServerID();
             Assert.Equal("/asm/", r[0]);
             Assert.NotEmpty(r[1]);
+            Assert.False(withoutSection.Value.HasConfiguration());
         }
 
         [Fact]
