@@ -26,6 +26,7 @@ namespace Jallavik.ASM.AssetConfig
         /// each Instance read repeats the lookup until it succeeds.
         /// </summary>
         private static DocumentManagerData instance = null;
+        private static readonly object instanceLock = new object();
         private string _webAppPath;
         private string _webApp;
         private string _requestUrl;
@@ -46,6 +47,9 @@ namespace Jallavik.ASM.AssetConfig
         {
             get
             {
+                // One request at a time loads the section, so concurrent first requests make one
+                // server record.
+                lock (instanceLock)
                 if (instance == null)
                 {
                     // An empty or null application path skips loading entirely, and Instance
