@@ -17,14 +17,10 @@ namespace Jallavik.ASM.AssetConfig
                 for (int i = 0, length = words.Length; i < length; i++)
                 {
                     string word = words[i].Replace("\"", "").Replace("'", "''");
-                    words[i] = string.Format("\"{0}\"", word);
-                    if (i < length - 1)
-                    {
-                        words[i] += " NEAR";
-                    }
+                    words[i] = word;
                 }
                 // Quotation marks are used to change the SCOPE into a PHRASE
-                result += string.Format(scopePhrase, string.Join(" ", words));
+                result += string.Format(scopePhrase, "\"" + string.Join(" ", words) + "\"");
             }
             if ((metadata != null) && metadata.Length > 0)
             {

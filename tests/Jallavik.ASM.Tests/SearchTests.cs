@@ -13,7 +13,7 @@ namespace Jallavik.ASM.Tests
             Assert.EndsWith(" AND (CONTAINS('\"red\" AND \"o''car\"') OR CONTAINS(DocTitle, '\"red\" AND \"o''car\"'))" + Order,
                 new AllSearch().GetCommand("red o'car", null));
             Assert.Contains("CONTAINS('\"red\" OR \"car\"')", new AnySearch().GetCommand("red \"car\"", null));
-            Assert.Contains("CONTAINS('\"red\" NEAR \"car\"')", new ExactPhraseSearch().GetCommand("red car", null));
+            Assert.Contains(" AND (CONTAINS('\"red car\"') OR CONTAINS(DocTitle, '\"red car\"'))", new ExactPhraseSearch().GetCommand("red car", null));
             Assert.Contains(" AND FREETEXT('red o''car')" + Order, new FreeTextSearch().GetCommand("red o'car", null));
             Assert.Contains("NOT CONTAINS(", new WithoutSearch().GetCommand("red", null));
             Assert.Equal(new SearchCommand().GetCommand("", null) + " AND (CONTAINS('\"red\" and \"car\"') OR CONTAINS(DocTitle, '\"red\" and \"car\"'))" + Order,
