@@ -146,9 +146,9 @@ namespace Jallavik.ASM.AssetConfig
 								switch (metadata[index].CompareType)
 								{
 									case enComparision.Equals:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " = " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " = " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{
@@ -160,9 +160,9 @@ namespace Jallavik.ASM.AssetConfig
 											retVal = " AND CONTAINS( " + metadata[index].MetaDataName + " ,'\"" + EscapeLiteral(metadata[index].MetaDataLowValue) + "\"')";
 										break;
 									case enComparision.greaterThan:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " > " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " > " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{
@@ -170,9 +170,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.greaterThanEquals:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " >= " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " >= " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{
@@ -180,9 +180,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.lessThan:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " < " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " < " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{
@@ -190,9 +190,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.lessThanEquals:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " <= " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " <= " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{
@@ -200,9 +200,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.lessThanGreaterThan:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblLoBetVal) && double.TryParse(metadata[index].MetaDataHighValue, out dblHiBetVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblLoBetVal) && double.TryParse(metadata[index].MetaDataHighValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblHiBetVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " > " + dblLoBetVal + " AND " + metadata[index].MetaDataName + " < " + dblHiBetVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " > " + dblLoBetVal.ToString(CultureInfo.InvariantCulture) + " AND " + metadata[index].MetaDataName + " < " + dblHiBetVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intLoBetVal) && int.TryParse(metadata[index].MetaDataHighValue, out intHiBetVal))
 										{
@@ -210,9 +210,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.lessThanOrGreaterThanEquals:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblLoBetVal) && double.TryParse(metadata[index].MetaDataHighValue, out dblHiBetVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblLoBetVal) && double.TryParse(metadata[index].MetaDataHighValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblHiBetVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " >= " + dblLoBetVal + " AND " + metadata[index].MetaDataName + " <= " + dblHiBetVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " >= " + dblLoBetVal.ToString(CultureInfo.InvariantCulture) + " AND " + metadata[index].MetaDataName + " <= " + dblHiBetVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intLoBetVal) && int.TryParse(metadata[index].MetaDataHighValue, out intHiBetVal))
 										{
@@ -225,9 +225,9 @@ namespace Jallavik.ASM.AssetConfig
 										}
 										break;
 									case enComparision.notEquals:
-										if (double.TryParse(metadata[index].MetaDataLowValue, out dblVal))
+										if (double.TryParse(metadata[index].MetaDataLowValue, NumberStyles.Float, CultureInfo.InvariantCulture, out dblVal))
 										{
-											retVal = " AND ( " + metadata[index].MetaDataName + " != " + dblVal + ")";
+											retVal = " AND ( " + metadata[index].MetaDataName + " != " + dblVal.ToString(CultureInfo.InvariantCulture) + ")";
 										}
 										else if (int.TryParse(metadata[index].MetaDataLowValue, out intVal))
 										{

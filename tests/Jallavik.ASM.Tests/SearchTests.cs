@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.Threading;
 using Jallavik.ASM.AssetConfig;
 using Xunit;
 
@@ -45,7 +47,16 @@ namespace Jallavik.ASM.Tests
             Assert.Equal(" AND NOT CONTAINS(DocTitle, '\"it''s\"') AND CONTAINS(DocAuthor,'\"Ann\"')", new PropertySearch().GetCommand(new[] { title, author }));
 
             SearchMetaData score = new SearchMetaData { MetaDataName = "Score", CompareType = enComparision.lessThanOrGreaterThanEquals, MetaDataLowValue = "1.5", MetaDataHighValue = "9.5" };
-            Assert.Equal(" AND ( Score >= 1.5 AND Score <= 9.5)", new PropertySearch().GetCommand(new[] { score }));
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(" AND ( Score >= 1.5 AND Score <= 9.5)", new PropertySearch().GetCommand(new[] { score }));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Assert.Equal("", new PropertySearch().GetCommand(null));
         }
