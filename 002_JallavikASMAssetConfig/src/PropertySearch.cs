@@ -298,7 +298,7 @@ namespace Jallavik.ASM.AssetConfig
 				}
 				catch
 				{
-					return "'" +  DateTime.UtcNow.ToString(@"yyyy/MM/dd HH:mm:ss", DateTimeFormatInfo.InvariantInfo) + "'";
+					return "NULL";
 				}
 			}
 			return retVal;

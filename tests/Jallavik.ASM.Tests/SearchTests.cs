@@ -42,6 +42,8 @@ namespace Jallavik.ASM.Tests
 
             SearchMetaData write = new SearchMetaData { MetaDataName = "write", CompareType = enComparision.greaterThanEquals, MetaDataLowValue = "2020-01-02" };
             Assert.Contains(" AND ( Write  >= '2020/01/02 00:00:00')" + Order, new AllSearch().GetCommand("", new[] { write }));
+            write.MetaDataLowValue = "2020-13-02";
+            Assert.Equal(" AND ( Write  >= NULL)", new PropertySearch().GetCommand(new[] { write }));
 
             SearchMetaData author = new SearchMetaData { MetaDataName = "docAuthor", CompareType = enComparision.Equals, MetaDataLowValue = "Ann" };
             Assert.Equal(" AND NOT CONTAINS(DocTitle, '\"it''s\"') AND CONTAINS(DocAuthor,'\"Ann\"')", new PropertySearch().GetCommand(new[] { title, author }));
