@@ -199,8 +199,8 @@ namespace Jallavik.ASM.AssetConfig
         }
 
         /// <summary>
-        /// Copies only column 0 into _id. The site address, active flag, callback url and date keep
-        /// whatever values the instance already had. The finally block closes the reader whether
+        /// Copies the id, site address, active flag, callback url (null when the column is NULL) and
+        /// date of the row that get_server_rec returns. The finally block closes the reader whether
         /// the read succeeds or fails, so the caller's reader is finished once this returns.
         /// </summary>
         private void CopyDataFromReader(IDataReader dataReader)
@@ -208,6 +208,10 @@ namespace Jallavik.ASM.AssetConfig
             try
             {
                 _id = dataReader.GetString(0);
+                _siteAddress = dataReader.GetString(1);
+                _active = dataReader.GetBoolean(2);
+                _callbackUrl = dataReader.IsDBNull(3) ? null : dataReader.GetString(3);
+                _dateModified = dataReader.GetDateTime(4);
             }
             catch (Exception ex)
             {

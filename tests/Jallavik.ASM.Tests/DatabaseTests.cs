@@ -178,7 +178,8 @@ namespace Jallavik.ASM.Tests
             Assert.Null(new ServerData().GetServerData(host));
             new ServerData(server, host).Create();
             new ServerData { Identification = " ", SiteAddress = host }.Create();
-            Assert.Equal(server, new ServerData().GetServerData(host).Identification);
+            ServerData found = new ServerData().GetServerData(host);
+            Assert.Equal(new object[] { server, host, true, null }, new object[] { found.Identification, found.SiteAddress, found.Active, found.PdfCallbackUrl });
             Assert.Equal(server, new ServerData().GetServerData(host, "archive").Identification);
             Assert.Contains(server, new ServerData().GetAllServerIDs());
             Assert.Contains(server, new ServerData().GetAllServerIDs("archive"));
