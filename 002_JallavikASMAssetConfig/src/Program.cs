@@ -283,7 +283,6 @@ namespace Jallavik.ASM.AssetConfig
             if (m_dumpLinks && StringIsLink(str))
             {
                 PrintString(str);
-                PrintString(str);
             }
         }
 

@@ -73,7 +73,7 @@ namespace Jallavik.ASM.Tests
             byte[] body = Body();
             string html = Convert(Concat(Header("FWS", body.Length + 8), body));
             Assert.Contains("Hello Flash", html);
-            Assert.Contains("http://site.example/page.html", html);
+            Assert.Single(html.Split('\n'), line => line.Contains("http://site.example/page.html"));
         }
 
         [Fact]
