@@ -778,6 +778,8 @@ namespace Jallavik.ASM.AssetConfig
             }
             while (bb != 0);
 
+            if (cont == 0)
+                return;	// no actions
             m_filePos = iNext;
             while (true)
             {
