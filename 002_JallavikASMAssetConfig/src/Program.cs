@@ -241,7 +241,7 @@ namespace Jallavik.ASM.AssetConfig
                     }
 
                     // Not Found.
-                    return true;
+                    return false;
                 }
             }
             else
