@@ -160,6 +160,7 @@ namespace Jallavik.ASM.Tests
 
             Assert.Equal(new[] { "a", "b" }, UrlHelper.GetParamsFromPathInfo("/a/b/"));
             Assert.Null(UrlHelper.GetParamsFromPathInfo(""));
+            Assert.Equal(new[] { "" }, UrlHelper.GetParamsFromPathInfo("/"));
             Assert.Equal("/site/assets\\", UrlHelper.ConstructPhysicalPath("/site", false));
             Assert.Equal("/site/privateAssets\\", UrlHelper.ConstructPhysicalPath("/site", true));
         }

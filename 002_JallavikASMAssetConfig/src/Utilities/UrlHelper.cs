@@ -68,7 +68,7 @@ namespace Jallavik.ASM.AssetConfig.Utilities
             // Empty path info returns null, not an empty array.
             if (pathInfo.Length > 0)
             {
-                if (pathInfo.EndsWith("/"))
+                if (pathInfo.EndsWith("/") && pathInfo.Length > 1)
                 {
                     pathInfo = pathInfo.Substring(0, pathInfo.Length - 1);
                 }
