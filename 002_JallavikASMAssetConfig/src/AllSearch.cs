@@ -22,10 +22,10 @@ namespace Jallavik.ASM.AssetConfig
 			if (text.Length > 0)
 			{
 				string sFormat = " AND (CONTAINS('{0}') OR CONTAINS(DocTitle, '{0}'))";
-				// Splits on single spaces and doubles single quotes. For example, "red car"
-				// becomes CONTAINS('"red" AND "car"'), and two spaces in a row produce an empty
-				// quoted word.
-				string[] words = text.Split(' ');
+				// Drops double quotes, splits on spaces and doubles single quotes. For example,
+				// "red car" becomes CONTAINS('"red" AND "car"'); two spaces in a row make no
+				// empty word.
+				string[] words = text.Replace("\"", "").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				int count = words.Length;
 				for(int i = 0; i < count; i++)
 				{

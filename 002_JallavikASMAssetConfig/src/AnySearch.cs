@@ -32,7 +32,7 @@ namespace Jallavik.ASM.AssetConfig
 
 
 				strFormat = " AND (CONTAINS('{0}') OR CONTAINS(DocTitle, '{0}'))";
-				arr = text.Split(new char [] {' '});
+				arr = text.Replace("\"", "").Split(new char [] {' '}, StringSplitOptions.RemoveEmptyEntries);
 
 				arrCount = arr.Length;
 				for (int i = 0; i < arrCount; i++) {

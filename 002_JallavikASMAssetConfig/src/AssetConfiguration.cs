@@ -216,7 +216,7 @@ namespace Jallavik.ASM.AssetConfig
             if (text.Length > 0)
             {
                 const string boolSearchTemplate = " AND (CONTAINS('{0}') OR CONTAINS(DocTitle, '{0}'))";
-                string[] newSearch = text.Split(' ');
+                string[] newSearch = text.Replace("\"", "").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0, n = newSearch.Length; i < n; i++)
                 {
                     string term = newSearch[i];
