@@ -2,8 +2,8 @@
  * Picks the right language variant of a notification message, falling back to a default language.
  * NotifyMessagesData holds an array of NotifyMessageData records, a default language ID and a
  * cached index of the default record. Setting DefaultLanguageId scans the array for that index.
- * GetMessage either uses the cached index or scans the array, filling the cache as it goes. Assign
- * Messages before DefaultLanguageId, because only the DefaultLanguageId setter triggers the scan.
+ * GetMessage either uses the cached index or scans the array, filling the cache as it goes. Setting
+ * Messages clears the cached index, and only the DefaultLanguageId setter scans eagerly.
  * NotifyMessageDataList is a typed list of the records.
  */
 using System;
@@ -21,8 +21,7 @@ namespace Jallavik.ASM.AssetConfig
         private NotifyMessageData[] _messages = (NotifyMessageData[]) System.Array.CreateInstance(typeof(NotifyMessageData), 0);
         /// <summary>
         /// Cached index of the default-language record in _messages, where -1 means not found. It
-        /// is only written while it is still -1, so once set it keeps the first match even if
-        /// DefaultLanguageId or Messages change later.
+        /// is only written while it is still -1, and setting DefaultLanguageId or Messages resets it.
         /// </summary>
         private int _deflangposition = -1;
         private int _deflangid = 0;
@@ -39,6 +38,7 @@ namespace Jallavik.ASM.AssetConfig
             set
             {
                 this._messages = value;
+                this._deflangposition = -1;
             }
         }
         public int DefaultLanguageId
@@ -51,7 +51,8 @@ namespace Jallavik.ASM.AssetConfig
             {
                 this._deflangid = value;
                 // This is the only place the cache is computed eagerly. Assigning Messages after
-                // this leaves the position as it was found in the old array.
+                // this clears the position, and GetMessage finds it again.
+                this._deflangposition = -1;
                 FindDefaultLanguagePosition();
             }
         }
