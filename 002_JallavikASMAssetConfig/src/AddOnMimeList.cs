@@ -31,6 +31,7 @@ namespace Jallavik.ASM.AssetConfig
 
 				local = value;
 
+				Clear();
 				for (int i = 0; i < local.Length; i++) {
 					Add(local[i]);
 				}
