@@ -29,13 +29,15 @@ namespace Jallavik.ASM.AssetConfig.Utilities
             // drops the message without a trace. Other exceptions reach the caller.
             try
             {
-                EventLog logFile = new EventLog(eventLog);
-                logFile.Source = eventSource;
-                if (!EventLog.SourceExists(eventSource, "."))
+                using (EventLog logFile = new EventLog(eventLog))
                 {
-                    EventLog.CreateEventSource(eventSource, eventLog);
+                    logFile.Source = eventSource;
+                    if (!EventLog.SourceExists(eventSource, "."))
+                    {
+                        EventLog.CreateEventSource(eventSource, eventLog);
+                    }
+                    logFile.WriteEntry(errmsg, EventLogEntryType.Warning);
                 }
-                logFile.WriteEntry(errmsg, EventLogEntryType.Warning);
             }
             catch (SecurityException)
             { }
