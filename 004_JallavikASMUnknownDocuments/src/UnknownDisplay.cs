@@ -198,7 +198,7 @@ namespace Jallavik.ASM.UnknownDocuments
             strhtml += "EktAsset.parameters.Server = \"" + ((DisplayMetaData)displayViewMeta).ServerName + "\";\r\n";
             strhtml += "EktAsset.parameters.File = \"" + JsString(asset.Handle) + "\";\r\n";
             strhtml += "EktAsset.parameters.AssetID = \"" + asset.ID + "\";\r\n";
-            strhtml += "EktAsset.parameters.VersionID = \"" + assetRevision.Handle + "\";\r\n";
+            strhtml += "EktAsset.parameters.VersionID = \"" + JsString(assetRevision.Handle) + "\";\r\n";
             strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
             strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
             strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
@@ -278,7 +278,7 @@ namespace Jallavik.ASM.UnknownDocuments
             string strURL = "";
 
             strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
-                + asset.ID + "&version=" + assetRevision.Handle;
+                + asset.ID + "&version=" + WebUtility.UrlEncode(assetRevision.Handle);
             return (strURL);
         }
 
@@ -323,7 +323,7 @@ namespace Jallavik.ASM.UnknownDocuments
             string strhtml = "";
 
             strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
-                + asset.ID + "&version=" + assetRevision.Handle + "\">" + HtmlText(asset.Handle) + "</a>";
+                + asset.ID + "&version=" + WebUtility.UrlEncode(assetRevision.Handle) + "\">" + HtmlText(asset.Handle) + "</a>";
             return (strhtml);
         }
 

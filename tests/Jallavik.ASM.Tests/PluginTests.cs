@@ -143,9 +143,10 @@ namespace Jallavik.ASM.Tests
             Assert.Contains("Multiple = \"3\"", snippet);
             Assert.Contains("VersionID = \"v2\"", plugin.GetViewUI(asset, View(UIType.snippet, InstanceType.version)));
 
-            AssetRevision revision = new AssetRevision { Handle = "7" };
-            Assert.EndsWith("&version=7", plugin.GetViewUI(asset, revision, View(UIType.url, InstanceType.current)));
-            Assert.Contains("&version=7\">", plugin.GetViewUI(asset, revision, View(UIType.html, InstanceType.current)));
+            AssetRevision revision = new AssetRevision { Handle = "R&D 7" };
+            Assert.EndsWith("&version=R%26D+7", plugin.GetViewUI(asset, revision, View(UIType.url, InstanceType.current)));
+            Assert.Contains("&version=R%26D+7\">", plugin.GetViewUI(asset, revision, View(UIType.html, InstanceType.current)));
+            Assert.Contains("VersionID = \"R\\u0026D 7\"", plugin.GetViewUI(asset, revision, View(UIType.snippet, InstanceType.current)));
 
             Assert.Contains("Multiple = \"2\"", plugin.GetEditUI(asset, View(UIType.snippet, InstanceType.current)));
             Assert.Contains("FileTypes = \"*.pdf,*.txt\"", plugin.GetEditUI(asset, View(UIType.snippet, InstanceType.current)));
