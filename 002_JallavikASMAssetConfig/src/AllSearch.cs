@@ -25,7 +25,7 @@ namespace Jallavik.ASM.AssetConfig
 				// Drops double quotes, splits on spaces and doubles single quotes. For example,
 				// "red car" becomes CONTAINS('"red" AND "car"'); two spaces in a row make no
 				// empty word.
-				string[] words = text.Replace("\"", "").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+				string[] words = SplitWords(text);
 				int count = words.Length;
 				for(int i = 0; i < count; i++)
 				{

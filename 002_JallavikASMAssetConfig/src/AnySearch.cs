@@ -32,7 +32,7 @@ namespace Jallavik.ASM.AssetConfig
 
 
 				strFormat = " AND (CONTAINS('{0}') OR CONTAINS(DocTitle, '{0}'))";
-				arr = text.Replace("\"", "").Split(new char [] {' '}, StringSplitOptions.RemoveEmptyEntries);
+				arr = SplitWords(text);
 
 				arrCount = arr.Length;
 				for (int i = 0; i < arrCount; i++) {

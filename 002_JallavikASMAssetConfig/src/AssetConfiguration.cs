@@ -216,7 +216,7 @@ namespace Jallavik.ASM.AssetConfig
             if (text.Length > 0)
             {
                 const string boolSearchTemplate = " AND (CONTAINS('{0}') OR CONTAINS(DocTitle, '{0}'))";
-                string[] newSearch = text.Replace("\"", "").Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] newSearch = SplitWords(text);
                 for (int i = 0, n = newSearch.Length; i < n; i++)
                 {
                     string term = newSearch[i];

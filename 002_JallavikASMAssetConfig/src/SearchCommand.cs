@@ -17,5 +17,14 @@ namespace Jallavik.ASM.AssetConfig
 					FROM SCOPE()
 					WHERE (NOT CONTAINS(Path, '"".xml""'))"));
         }
+
+        /// <summary>
+        /// The search words: the text without double quotes, split on spaces, with no empty word
+        /// for doubled, leading or trailing spaces.
+        /// </summary>
+        protected static string[] SplitWords(string text)
+        {
+            return text.Replace("\"", "").Split(new char[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+        }
     }
 }

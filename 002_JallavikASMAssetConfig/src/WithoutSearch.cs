@@ -16,7 +16,7 @@ namespace Jallavik.ASM.AssetConfig
             if (text.Length > 0)
             {
                 string andCommand = " AND {0}";
-                string[] textSplit = QuoteTerm(text).Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] textSplit = SplitWords(text);
                 int lastIndex = textSplit.Length;
                 for (int i = 0; i < lastIndex; i++)
                 {
