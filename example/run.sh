@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds the example and runs it on FILE, showing the view UI as html (the default), snippet or url.
-# The database must be running: 002_JallavikASMAssetConfig/sql/start-db.sh
+# The database must be running: Jallavik.ASM.AssetConfig/sql/start-db.sh
 # Usage: example/run.sh FILE [html|snippet|url]
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Jallavik.ASM.Tests
 {
-    // These run against the MariaDB database that 002_JallavikASMAssetConfig/sql/start-db.sh sets up.
+    // These run against the MariaDB database that Jallavik.ASM.AssetConfig/sql/start-db.sh sets up.
     public class DatabaseTests
     {
         private readonly string server = Guid.NewGuid().ToString();

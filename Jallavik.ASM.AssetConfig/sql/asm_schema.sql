@@ -2,7 +2,7 @@
 -- procedure that Jallavik.ASM.AssetConfig calls. The parameter names are those the code binds, and
 -- each result set keeps the column order that its reader reads (AssetData 16 columns,
 -- AssetRevision 8, ServerData the ID first). Load it into an empty database:
---   mariadb asm < 002_JallavikASMAssetConfig/sql/asm_schema.sql
+--   mariadb asm < Jallavik.ASM.AssetConfig/sql/asm_schema.sql
 
 CREATE TABLE servers (
     id VARCHAR(64) NOT NULL PRIMARY KEY,
