@@ -493,40 +493,40 @@ namespace Jallavik.ASM.AssetConfig
             byte nFlag = GetByte();
             ushort depth = GetWord();
 
-            if ((nFlag & 0x02) != 0)
+            if ((nFlag & (int)PlaceObject.splaceCharacter) != 0)
             {               // hasCharId
                 ushort charID = GetWord();
             }
 
-            if ((nFlag & 0x04) != 0)
+            if ((nFlag & (int)PlaceObject.splaceMatrix) != 0)
             {               // hasMatrix
                 swf_MATRIX mat = new swf_MATRIX();
                 GetMatrix(ref mat);
             }
 
-            if ((nFlag & 0x08) != 0)
+            if ((nFlag & (int)PlaceObject.splaceColorTransform) != 0)
             {               // hasCXform
                 swf_CXFORM cx = new swf_CXFORM();
                 GetCxform(ref cx, true);
             }
 
-            if ((nFlag & 0x10) != 0)
+            if ((nFlag & (int)PlaceObject.splaceRatio) != 0)
             {               // hasRatio
                 ushort ratio = GetWord();
             }
 
-            if ((nFlag & 0x20) != 0)
+            if ((nFlag & (int)PlaceObject.splaceName) != 0)
             {               // hasName
                 string name;
                 name = GetString();
             }
 
-            if ((nFlag & 0x40) != 0)
+            if ((nFlag & (int)PlaceObject.splaceDefineClip) != 0)
             {               // hasClipDepth
                 ushort depth2 = GetWord();
             }
 
-            if ((nFlag & 0x80) != 0)
+            if ((nFlag & (int)PlaceObject.splaceDefineActions) != 0)
             {               // hasClip
                 int nClipActionRecords = 0;
 
@@ -621,7 +621,7 @@ namespace Jallavik.ASM.AssetConfig
                 {       // EndShapeRecord
                     return true;
                 }
-                if ((flags & 0x01) != 0)
+                if ((flags & (int)ShapeCharter.eflagsMoveTo) != 0)
                 {
                     ushort nBits = (ushort)(GetBits(5));
                     int x = (int)GetSBits(nBits);
@@ -630,22 +630,22 @@ namespace Jallavik.ASM.AssetConfig
                     yLast = y;
                 }
 
-                if ((flags & 0x02) != 0)
+                if ((flags & (int)ShapeCharter.eflagsFill0) != 0)
                 {
                     // change fill0style
                     int i = (int)GetBits(m_nFillBits);
                 }
-                if ((flags & 0x04) != 0)
+                if ((flags & (int)ShapeCharter.eflagsFill1) != 0)
                 {
                     // change fill1style
                     int i = (int)GetBits(m_nFillBits);
                 }
-                if ((flags & 0x08) != 0)
+                if ((flags & (int)ShapeCharter.eflagsLine) != 0)
                 {
                     // change line style
                     int i = (int)GetBits(m_nLineBits);
                 }
-                if ((flags & 0x10) != 0)
+                if ((flags & (int)ShapeCharter.eflagsNewStyles) != 0)
                 {
                     // newStyle is set
                     ParseShapeStyle(fWithAlpha);
@@ -654,7 +654,7 @@ namespace Jallavik.ASM.AssetConfig
                     m_nLineBits = (ushort)GetBits(4);
                 }
 
-                return (flags & 0x80) != 0;
+                return (flags & (int)ShapeCharter.eflagsEnd) != 0;
             }
             else
             {
@@ -850,42 +850,42 @@ namespace Jallavik.ASM.AssetConfig
                             
                             switch (pushCode)
                             {
-                                case 0:
+                                case (int)PushType.kPushStringType:
                                     string pString;
                                     pString = GetString();
                                     PrintLink(pString);
                                     break;
-                                case 1:
+                                case (int)PushType.kPushFloatType:
                                     {
                                         GetDWord();
                                         break;  
                                     }
-                                case 4:
+                                case (int)PushType.kPushRegisterType:
                                     {
                                         byte pReg;
                                         pReg = GetByte();
                                         break;
                                     }
-                                case 5:
+                                case (int)PushType.kPushBooleanType:
                                     GetByte();
                                     break;
-                                case 6:	        /* double */
+                                case (int)PushType.kPushDoubleType:	        /* double */
                                     {
                                         GetDWord();
                                         GetDWord();
                                         break;
                                     }
-                                case 7:
+                                case (int)PushType.kPushIntegerType:
                                     {
                                         GetDWord();
                                         break;
                                     }
-                                case 8:
+                                case (int)PushType.kPushConstant8Type:
                                     {
                                         GetByte();
                                         break;
                                     }
-                                case 9:
+                                case (int)PushType.kPushConstant16Type:
                                     {
                                         GetWord();
                                         break;
@@ -1036,7 +1036,7 @@ namespace Jallavik.ASM.AssetConfig
             tmpGlyphInfo.piCodeTable = new ushort[nGlyphCount];
             for (int i = 0; i < nGlyphCount; i++)
             {
-                if ((info & 1) != 0)
+                if ((info & (int)FontStyle.tfontWideChars) != 0)
                 {
                     ushort code;
                     code = (ushort)GetWord();
@@ -1049,7 +1049,7 @@ namespace Jallavik.ASM.AssetConfig
                     tmpGlyphInfo.piCodeTable[i] = code;
                 }
             }
-            tmpGlyphInfo.bWideCodes = !((info & 1) == 0);
+            tmpGlyphInfo.bWideCodes = !((info & (int)FontStyle.tfontWideChars) == 0);
             m_glyphInfo[id] = tmpGlyphInfo;
         }
 
@@ -1065,7 +1065,7 @@ namespace Jallavik.ASM.AssetConfig
             if ((flags & 0x80) != 0)
             {       // TextRecordType reserved bit = 1
 
-                if ((flags & 0x08) != 0)
+                if ((flags & (int)TextChunk.tflagsFont) != 0)
                 {
                     long nFontID;
                     nFontID = GetWord();
@@ -1075,7 +1075,7 @@ namespace Jallavik.ASM.AssetConfig
                         glyphInfo = m_glyphInfo[(ushort)nFontID];
                     }
                 }
-                if ((flags & 0x04) != 0)
+                if ((flags & (int)TextChunk.tflagsColor) != 0)
                 {
                     int nRed, nGreen, nBlue;
                     nRed = (int)GetByte();
@@ -1087,20 +1087,20 @@ namespace Jallavik.ASM.AssetConfig
                     }
                 }
 
-                if ((flags & 0x01) != 0)
+                if ((flags & (int)TextChunk.tflagsX) != 0)
                 {
                     long codXCoord;
                     codXCoord = GetWord();
                 }
 
-                if ((flags & 0x02) != 0)
+                if ((flags & (int)TextChunk.tflagsY) != 0)
                 {
                     long nYCoord;
                     nYCoord = GetWord();
                     yOffset = (int)nYCoord;
                 }
 
-                if ((flags & 0x08) != 0)
+                if ((flags & (int)TextChunk.tflagsHeight) != 0)
                 {
                     long nFontHeight;
                     nFontHeight = GetWord();
@@ -1262,7 +1262,7 @@ namespace Jallavik.ASM.AssetConfig
                 int i;
                 for (i = 0; i < nGlyphs; i++)
                 {
-                    if ((nFlag & 0x08) != 0)
+                    if ((nFlag & (int)TemplateText.sfontFlagsWideOffsets) != 0)
                     {       // wideOffsets
                         offsetTable[i] = (uint)GetDWord();
                     }
@@ -1274,7 +1274,7 @@ namespace Jallavik.ASM.AssetConfig
 
                 // Last offset is code table offset
                 uint codeOffset = 0;
-                if ((nFlag & 0x08) != 0)
+                if ((nFlag & (int)TemplateText.sfontFlagsWideOffsets) != 0)
                 {
                     codeOffset = (uint)GetDWord();
                 }
@@ -1313,7 +1313,7 @@ namespace Jallavik.ASM.AssetConfig
                 m_filePos = nTmp + codeOffset;
                 for (i = 0; i < nGlyphs; i++)
                 {
-                    if ((nFlag & 0x04) != 0)
+                    if ((nFlag & (int)TemplateText.sfontFlagsWideCodes) != 0)
                     {       // wideCodes
                         ushort codes = (ushort)GetWord();
                         glyphInfo.piCodeTable[i] = codes;
@@ -1324,11 +1324,11 @@ namespace Jallavik.ASM.AssetConfig
                         glyphInfo.piCodeTable[i] = code;
                     }
                 }
-                glyphInfo.bWideCodes = !((nFlag & 0x04) == 0);
+                glyphInfo.bWideCodes = !((nFlag & (int)TemplateText.sfontFlagsWideCodes) == 0);
                 m_glyphInfo[id] = glyphInfo;
             }
 
-            if ((nFlag & 0x80) != 0)
+            if ((nFlag & (int)TemplateText.sfontFlagsHasLayout) != 0)
             {       // hasLayout
                 short ascent = (short)GetWord();
                 short descent = (short)GetWord();
@@ -1346,7 +1346,7 @@ namespace Jallavik.ASM.AssetConfig
                 for (i = 0; i < nKerningPairs; i++)
                 {
                     ushort a, b;
-                    if ((nFlag & 0x04) != 0)
+                    if ((nFlag & (int)TemplateText.sfontFlagsWideCodes) != 0)
                     {
                         a = (ushort)GetWord();
                         b = (ushort)GetWord();
@@ -1397,61 +1397,61 @@ namespace Jallavik.ASM.AssetConfig
 
                 switch (tag)
                 {
-                    case 0:
+                    case (int)Tag.stagEnd:
                         //
                         // End of File
                         fEnd = true;
                         break;
 
-                    case 26:
+                    case (int)Tag.stagPlaceObject2:
                         ParsePlaceObject2();
                         break;
 
-                    case 12:
+                    case (int)Tag.stagDoAction:
                         ParseDoAction(false);
                         break;
 
-                    case 7:
+                    case (int)Tag.stagDefineButton:
                         ParseDefineButton();
                         break;
 
-                    case 34:
+                    case (int)Tag.stagDefineButton2:
                         ParseDefineButton2();
                         break;
 
-                    case 10:
+                    case (int)Tag.stagDefineFont:
                         ParseDefineFont();
                         break;
 
-                    case 13:
+                    case (int)Tag.stagDefineFontInfo:
                         ParseDefineFontInfo(false);
                         break;
 
-                    case 11:
+                    case (int)Tag.stagDefineText:
                         ParseDefineText(false);
                         break;
 
-                    case 33:
+                    case (int)Tag.stagDefineText2:
                         ParseDefineText2();
                         break;
                     
-                    case 37:
+                    case (int)Tag.stagDefineEditText:
                         ParseDefineEditText();
                         break;
 
-                    case 39:
+                    case (int)Tag.stagDefineSprite:
                         ParseTags(true, (tabs + 1));
                         break;
                     
-                    case 48:
+                    case (int)Tag.stagDefineFont2:
                         ParseDefineFont2();
                         break;
 
-                    case 62:
+                    case (int)Tag.stagDefineFontInfo2:
                         ParseDefineFontInfo(true);
                         break;
 
-                    case 59:
+                    case (int)Tag.stagDoInitAction:
                         ParseDoInitAction();
                         break;
                     
