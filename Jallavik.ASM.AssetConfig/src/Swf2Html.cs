@@ -322,7 +322,7 @@ namespace Jallavik.ASM.AssetConfig
             m_tagStart = m_filePos;
             m_tagZero = m_tagStart;
 
-            ushort nTag = (ushort)GetWord();
+            ushort nTag = GetWord();
             ushort tag = nTag;
             
             uint nLen = (uint)(tag & 0x3f);
@@ -331,7 +331,7 @@ namespace Jallavik.ASM.AssetConfig
 
             if (nLen == 0x3f)
             {
-                nLen = (uint)GetDWord();
+                nLen = GetDWord();
                 m_tagZero += 4;	// already read 4 bytes
             }
 
@@ -346,10 +346,10 @@ namespace Jallavik.ASM.AssetConfig
             InitBits();
 
             int nBits = (int)GetBits(5);
-            r.xmin = (int)GetSBits(nBits);
-            r.xmax = (int)GetSBits(nBits);
-            r.ymin = (int)GetSBits(nBits);
-            r.ymax = (int)GetSBits(nBits);
+            r.xmin = GetSBits(nBits);
+            r.xmax = GetSBits(nBits);
+            r.ymin = GetSBits(nBits);
+            r.ymax = GetSBits(nBits);
         }
 
         private void GetMatrix(ref swf_MATRIX mat)
@@ -359,24 +359,24 @@ namespace Jallavik.ASM.AssetConfig
             if (GetBits(1) != 0)
             {// has scale
                 int nBits = (int)GetBits(5);
-                mat.a = (int)GetSBits(nBits);
-                mat.d = (int)GetSBits(nBits);
+                mat.a = GetSBits(nBits);
+                mat.d = GetSBits(nBits);
             }
             else
                 mat.d = mat.a = 0x00010000;
             if (GetBits(1) != 0)
             {// has rotate
                 int nBits = (int)GetBits(5);
-                mat.b = (int)GetSBits(nBits);
-                mat.c = (int)GetSBits(nBits);
+                mat.b = GetSBits(nBits);
+                mat.c = GetSBits(nBits);
             }
             else
                 mat.c = mat.b = 0;
 
             {// tx and ty always present
                 int nBits = (int)GetBits(5);
-                mat.tx = (int)GetSBits(nBits);
-                mat.ty = (int)GetSBits(nBits);
+                mat.tx = GetSBits(nBits);
+                mat.ty = GetSBits(nBits);
             }
         }
 
@@ -441,7 +441,7 @@ namespace Jallavik.ASM.AssetConfig
 
         private uint GetEventFlags()
         {
-            return m_fileVersion >= 6 ? (uint)GetDWord() : (uint)GetWord();
+            return m_fileVersion >= 6 ? GetDWord() : GetWord();
         }
 
         private void InitBits()
@@ -456,7 +456,7 @@ namespace Jallavik.ASM.AssetConfig
 
             if ((val & (1 << (n - 1))) != 0)
             // need to sign extend
-                val |= (int)(-1 << n);
+                val |= -1 << n;
             
             return val;
         }
@@ -471,7 +471,7 @@ namespace Jallavik.ASM.AssetConfig
 
                 if (funbits > 0)
                 {
-                    retval |= (uint)m_bitBuf << funbits;
+                    retval |= m_bitBuf << funbits;
                     n -= m_bitPos;
                     m_bitBuf = GetByte();
                     m_bitPos = 8;
@@ -479,7 +479,7 @@ namespace Jallavik.ASM.AssetConfig
                 }
                 else
                 { /* (funbits <= 0) */
-                    retval |= (uint)m_bitBuf >> -funbits;
+                    retval |= m_bitBuf >> -funbits;
                     m_bitPos -= n;
                     m_bitBuf &= (byte)(0xff >> (8 - m_bitPos));
                     break;
@@ -562,27 +562,27 @@ namespace Jallavik.ASM.AssetConfig
             // parse fill style
             ushort nFill = GetByte();
             if (nFill == 0xff)
-                nFill = (ushort)GetWord();
+                nFill = GetWord();
 
             for (iStyle = 1; iStyle <= nFill; iStyle++)
             {
-                ushort fsType = (ushort)GetByte();
+                ushort fsType = GetByte();
 
                 if ((fsType & (int)FillStyle.fillGradient) != 0)
                 {
                     swf_MATRIX mat = new swf_MATRIX();
                     GetMatrix(ref mat);
 
-                    ushort numXX = (ushort)GetByte();
+                    ushort numXX = GetByte();
                     for (ushort xx = 0; xx < numXX; xx++)
                     {
-                        byte iGrad = (byte)GetByte();
+                        byte iGrad = GetByte();
                         uint col = GetColor(fWithAlpha);
                     }
                 }
                 else if ((fsType & (int)FillStyle.fillBits) != 0)
                 {
-                    ushort id = (ushort)GetWord();
+                    ushort id = GetWord();
                     swf_MATRIX mat = new swf_MATRIX();
                     GetMatrix(ref mat);
                 }
@@ -595,13 +595,13 @@ namespace Jallavik.ASM.AssetConfig
 
             //
             // parse line style
-            ushort nLine = (ushort)GetByte();
+            ushort nLine = GetByte();
             if (nLine == 255)                // special case: extended
-                nLine = (ushort)GetWord();
+                nLine = GetWord();
 
             for (iStyle = 1; iStyle <= nLine; iStyle++)
             {
-                ushort width = (ushort)GetWord();
+                ushort width = GetWord();
                 uint col = GetColor(fWithAlpha);
             }
         }
@@ -624,8 +624,8 @@ namespace Jallavik.ASM.AssetConfig
                 if ((flags & (int)ShapeCharter.eflagsMoveTo) != 0)
                 {
                     ushort nBits = (ushort)(GetBits(5));
-                    int x = (int)GetSBits(nBits);
-                    int y = (int)GetSBits(nBits);
+                    int x = GetSBits(nBits);
+                    int y = GetSBits(nBits);
                     xLast = x;
                     yLast = y;
                 }
@@ -672,8 +672,8 @@ namespace Jallavik.ASM.AssetConfig
                     int xDelta, yDelta;
                     if (!(GetBits(1) == 0))
                     { // general line
-                        xDelta = (int)GetSBits(nBits);
-                        yDelta = (int)GetSBits(nBits);
+                        xDelta = GetSBits(nBits);
+                        yDelta = GetSBits(nBits);
                     }
                     else
                     {
@@ -682,7 +682,7 @@ namespace Jallavik.ASM.AssetConfig
                             //
                             // vertical line
                             //
-                            yDelta = (int)GetSBits(nBits);
+                            yDelta = GetSBits(nBits);
                             xDelta = 0;
                         }
                         else
@@ -691,7 +691,7 @@ namespace Jallavik.ASM.AssetConfig
                             // horizontal line
                             //
                             yDelta = 0;
-                            xDelta = (int)(GetSBits(nBits));
+                            xDelta = GetSBits(nBits);
                         }
                     }
 
@@ -706,12 +706,12 @@ namespace Jallavik.ASM.AssetConfig
 
                     ushort nBits = (ushort)(GetBits(4) + 2);
 
-                    int xContl = (int)GetSBits(nBits);
-                    int yContl = (int)GetSBits(nBits);
+                    int xContl = GetSBits(nBits);
+                    int yContl = GetSBits(nBits);
                     xLast += xContl;
                     yLast += yContl;
-                    int xDelta = (int)GetSBits(nBits);
-                    int yDelta = (int)GetSBits(nBits);
+                    int xDelta = GetSBits(nBits);
+                    int yDelta = GetSBits(nBits);
                     xLast += xDelta;
                     yLast += yDelta;
                 }
@@ -727,8 +727,8 @@ namespace Jallavik.ASM.AssetConfig
             uint hit = (iByte & 2);
             uint down = (iByte & 1);
 
-            ushort charID = (ushort)GetWord();
-            ushort depth = (ushort)GetWord();
+            ushort charID = GetWord();
+            ushort depth = GetWord();
             swf_MATRIX mat = new swf_MATRIX();
             GetMatrix(ref mat);
 
@@ -747,13 +747,13 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDefineButton()
         {
-            ushort id = (ushort)GetWord();
+            ushort id = GetWord();
 
-            uint iByte = (uint)GetByte();
+            uint iByte = GetByte();
             do
             {
                 ParseButtonRecord(iByte,false);
-                iByte = (byte)m_fileBuf[m_filePos++];
+                iByte = m_fileBuf[m_filePos++];
             }
             while (iByte != 0);
         
@@ -762,19 +762,19 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDefineButton2()
         {
-            uint id = (uint)GetWord();
+            uint id = GetWord();
             byte trackFlags = GetByte();
 
-            ushort cont = (ushort)GetWord();
+            ushort cont = GetWord();
             uint iNext = m_filePos + cont - 2;
 
             byte bb;
-            uint iByte= (uint)GetByte();
+            uint iByte= GetByte();
             do
             {
                 ParseButtonRecord(iByte,true);
                 bb = GetByte();
-                iByte = (uint)bb;
+                iByte = bb;
             }
             while (bb != 0);
 
@@ -783,10 +783,10 @@ namespace Jallavik.ASM.AssetConfig
             m_filePos = iNext;
             while (true)
             {
-                cont = (ushort)GetWord();
+                cont = GetWord();
                 iNext = m_filePos + cont - 2;
 
-                ushort condActions = (ushort)GetWord();
+                ushort condActions = GetWord();
                 ParseDoAction(false);
 
                 if (cont == 0)
@@ -810,7 +810,7 @@ namespace Jallavik.ASM.AssetConfig
                 int nLength = 0;
                 if (0 != ((ActionCode)code & ActionCode.sactionHasLength))
                 {
-                    nLength = (int)GetWord();
+                    nLength = GetWord();
                 }
                 
                 uint nEndOfTag;
@@ -819,7 +819,7 @@ namespace Jallavik.ASM.AssetConfig
                 {
                     case (int)ActionCode.sactionGotoFrame:
                         ushort frame;
-                        frame = (ushort)GetWord();
+                        frame = GetWord();
                         break;
                         
                     case (int)ActionCode.sactionGetURL:
@@ -832,7 +832,7 @@ namespace Jallavik.ASM.AssetConfig
                         
                     case (int)ActionCode.sactionWaitForFrame:
                         ushort waitFrame;
-                        waitFrame = (ushort)GetWord();
+                        waitFrame = GetWord();
                         byte skipCount;
                         skipCount = GetByte();
                         break;
@@ -846,7 +846,7 @@ namespace Jallavik.ASM.AssetConfig
                         while (m_filePos < nEndOfTag)
                         {	    
                             byte pushCode;
-                            pushCode = (byte)GetByte();
+                            pushCode = GetByte();
                             
                             switch (pushCode)
                             {
@@ -899,7 +899,7 @@ namespace Jallavik.ASM.AssetConfig
         		        functName = GetString();
         		
                         ushort nparams;
-        		        nparams = (ushort)GetWord();
+        		        nparams = GetWord();
 
                         for (int nIndex = 0; nIndex < nparams; nIndex++)
                         {
@@ -918,7 +918,7 @@ namespace Jallavik.ASM.AssetConfig
                     case (int)ActionCode.sactionIf:
                         {
                             ushort offSet;
-                            offSet = (ushort)GetWord();
+                            offSet = GetWord();
                             break;
                         }
                         
@@ -926,7 +926,7 @@ namespace Jallavik.ASM.AssetConfig
 	                case (int)ActionCode.sactionJump:
                         {
                             ushort offSet;
-                            offSet = (ushort)GetWord();
+                            offSet = GetWord();
                             break;
                         }
                     
@@ -944,7 +944,7 @@ namespace Jallavik.ASM.AssetConfig
 	                    // that you can access by indexing.
                         {
                             ushort numStrings;
-                            numStrings = (ushort)GetWord();
+                            numStrings = GetWord();
                             for (ushort i = 0; i < numStrings; i++)
                             {
                                 string str;
@@ -962,12 +962,12 @@ namespace Jallavik.ASM.AssetConfig
         private void ParseDefineFont()
         {
             ushort id;
-            id = (ushort)GetWord();
+            id = GetWord();
 
             int nTmp = (int)m_filePos;
 
             ushort nOffset;
-            nOffset = (ushort)GetWord();
+            nOffset = GetWord();
 
             // getting length of array of offsets
             int nCount = nOffset / 2;
@@ -981,7 +981,7 @@ namespace Jallavik.ASM.AssetConfig
 
             for (int i = 1; i < nCount; i++)
             {
-                nPosTable[i] = (int)GetWord();
+                nPosTable[i] = GetWord();
             }
 
             for (int i = 0; i < nCount; i++)
@@ -1009,8 +1009,8 @@ namespace Jallavik.ASM.AssetConfig
         // DefineFontInfo: skip the font name and read the code table
         private void ParseDefineFontInfo(bool isDefineFontInfo2)
         {
-            ushort id = (ushort)GetWord();
-            uint nNameLen = (uint)GetByte();
+            ushort id = GetWord();
+            uint nNameLen = GetByte();
             SkipBytes(nNameLen);
             //
             // we are not interested in buffering font name, though
@@ -1039,7 +1039,7 @@ namespace Jallavik.ASM.AssetConfig
                 if ((info & (int)FontStyle.tfontWideChars) != 0)
                 {
                     ushort code;
-                    code = (ushort)GetWord();
+                    code = GetWord();
                     tmpGlyphInfo.piCodeTable[i] = code;
                 }
                 else
@@ -1078,12 +1078,12 @@ namespace Jallavik.ASM.AssetConfig
                 if ((flags & (int)TextChunk.tflagsColor) != 0)
                 {
                     int nRed, nGreen, nBlue;
-                    nRed = (int)GetByte();
-                    nGreen = (int)GetByte();
-                    nBlue = (int)GetByte();
+                    nRed = GetByte();
+                    nGreen = GetByte();
+                    nBlue = GetByte();
                     if (hasAlpha)
                     {
-                        int nTransparency = (int)GetByte();
+                        int nTransparency = GetByte();
                     }
                 }
 
@@ -1108,7 +1108,7 @@ namespace Jallavik.ASM.AssetConfig
             }
             else if (flags > 0)
             {
-                int todoGlyphs = (int)flags;
+                int todoGlyphs = flags;
 
 
                 //
@@ -1131,7 +1131,7 @@ namespace Jallavik.ASM.AssetConfig
                         }
                         else
                         {
-                            if (chcode > (ushort)0xff)
+                            if (chcode > 0xff)
                             {
                                 PutByte((byte)((chcode >> 8) & 0xff));
                             }
@@ -1148,7 +1148,7 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDefineText(bool isDefineText2)
         {
-            ushort id = (ushort)GetWord();
+            ushort id = GetWord();
 
             swf_SRECT rect = new swf_SRECT();
             GetRect(ref rect);
@@ -1162,8 +1162,8 @@ namespace Jallavik.ASM.AssetConfig
                and nAdvanceBits depends on glyph size.
             */
             int nGlyphBits, nAdvanceBits;
-            nGlyphBits = (int)GetByte();
-            nAdvanceBits = (int)GetByte();
+            nGlyphBits = GetByte();
+            nAdvanceBits = GetByte();
 
             Boolean fEnd = true;
             GlyphInfo glyphInfo;
@@ -1186,12 +1186,12 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDefineEditText()
         {
-            uint id = (uint)GetWord();
+            uint id = GetWord();
 
             swf_SRECT rect = new swf_SRECT();
             GetRect(ref rect);
 
-            ushort nFlags = (ushort)GetWord();
+            ushort nFlags = GetWord();
             if ((nFlags & (int)EditText.seditTextFlagsPassword) != 0)
             {
             }
@@ -1200,8 +1200,8 @@ namespace Jallavik.ASM.AssetConfig
             {
                 if ((nFlags & (int)EditText.seditTextFlagsHasFont) != 0)
                 {
-                    ushort nFontID = (ushort)GetWord();
-                    ushort nFontHeight = (ushort)GetWord();
+                    ushort nFontID = GetWord();
+                    ushort nFontHeight = GetWord();
                 }
 
                 if ((nFlags & (int)EditText.seditTextFlagsHasTextColor) != 0)
@@ -1211,16 +1211,16 @@ namespace Jallavik.ASM.AssetConfig
 
                 if ((nFlags & (int)EditText.seditTextFlagsHasMaxLength) != 0)
                 {
-                    int nMaxLen = (int)GetWord();
+                    int nMaxLen = GetWord();
                 }
 
                 if ((nFlags & (int)EditText.seditTextFlagsHasLayout) != 0)
                 {
-                    int align = (int)GetByte();
-                    ushort nLeftMargin = (ushort)GetWord();
-                    ushort nRightMargin = (ushort)GetWord();
-                    ushort nIndent = (ushort)GetWord();
-                    ushort nLeading = (ushort)GetWord();
+                    int align = GetByte();
+                    ushort nLeftMargin = GetWord();
+                    ushort nRightMargin = GetWord();
+                    ushort nIndent = GetWord();
+                    ushort nLeading = GetWord();
                 }
 
                 string variableName;
@@ -1244,12 +1244,12 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDefineFont2()
         {
-            ushort id = (ushort)GetWord();
-            ushort nFlag = (ushort)GetWord();
-            uint nFontNameLen = (uint)GetByte();
+            ushort id = GetWord();
+            ushort nFlag = GetWord();
+            uint nFontNameLen = GetByte();
             SkipBytes(nFontNameLen);
 
-            uint nGlyphs = (uint)GetWord();
+            uint nGlyphs = GetWord();
 
             uint nTmp;
             nTmp = m_filePos;
@@ -1264,11 +1264,11 @@ namespace Jallavik.ASM.AssetConfig
                 {
                     if ((nFlag & (int)TemplateText.sfontFlagsWideOffsets) != 0)
                     {       // wideOffsets
-                        offsetTable[i] = (uint)GetDWord();
+                        offsetTable[i] = GetDWord();
                     }
                     else
                     {
-                        offsetTable[i] = (uint)GetWord();
+                        offsetTable[i] = GetWord();
                     }
                 }
 
@@ -1276,11 +1276,11 @@ namespace Jallavik.ASM.AssetConfig
                 uint codeOffset = 0;
                 if ((nFlag & (int)TemplateText.sfontFlagsWideOffsets) != 0)
                 {
-                    codeOffset = (uint)GetDWord();
+                    codeOffset = GetDWord();
                 }
                 else
                 {
-                    codeOffset = (uint)GetWord();
+                    codeOffset = GetWord();
                 }
 
                 for (i = 0; i < nGlyphs; i++)
@@ -1315,7 +1315,7 @@ namespace Jallavik.ASM.AssetConfig
                 {
                     if ((nFlag & (int)TemplateText.sfontFlagsWideCodes) != 0)
                     {       // wideCodes
-                        ushort codes = (ushort)GetWord();
+                        ushort codes = GetWord();
                         glyphInfo.piCodeTable[i] = codes;
                     }
                     else
@@ -1341,22 +1341,22 @@ namespace Jallavik.ASM.AssetConfig
                     swf_SRECT advance = new swf_SRECT();
                     GetRect(ref advance);
                 }
-                ushort nKerningPairs = (ushort)GetWord();
+                ushort nKerningPairs = GetWord();
 
                 for (i = 0; i < nKerningPairs; i++)
                 {
                     ushort a, b;
                     if ((nFlag & (int)TemplateText.sfontFlagsWideCodes) != 0)
                     {
-                        a = (ushort)GetWord();
-                        b = (ushort)GetWord();
+                        a = GetWord();
+                        b = GetWord();
                     }
                     else
                     {
                         a = GetByte();
                         b = GetByte();
                     }
-                    ushort adjust = (ushort)GetWord();
+                    ushort adjust = GetWord();
                 }
             }
         }
@@ -1368,7 +1368,7 @@ namespace Jallavik.ASM.AssetConfig
 
         private void ParseDoInitAction()
         {
-            uint nSpriteID = (uint)GetWord();
+            uint nSpriteID = GetWord();
             ParseDoAction(false);
         }
 
@@ -1378,8 +1378,8 @@ namespace Jallavik.ASM.AssetConfig
 
             if (true == sprite)
             {
-                spriteID = (uint)GetWord();		// sprite id
-                numFrames = (uint)GetWord();		// frame count
+                spriteID = GetWord();		// sprite id
+                numFrames = GetWord();		// frame count
             }
             else
             {
@@ -1591,10 +1591,10 @@ namespace Jallavik.ASM.AssetConfig
 
                 GetRect(ref r);
                 uint nFrameRate = GetWord();
-                ushort numFrames = (ushort)GetWord();
+                ushort numFrames = GetWord();
 
                 /* numInits = numFrames = movie size, really not used */
-                nFrameRate = (uint)nFrameRate >> 8;	/* frame rate */
+                nFrameRate = nFrameRate >> 8;	/* frame rate */
 
                 //
                 // start parsing tags
