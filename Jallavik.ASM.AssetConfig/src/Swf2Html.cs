@@ -573,8 +573,8 @@ namespace Jallavik.ASM.AssetConfig
                     swf_MATRIX mat = new swf_MATRIX();
                     GetMatrix(ref mat);
 
-                    ushort numXX = GetByte();
-                    for (ushort xx = 0; xx < numXX; xx++)
+                    ushort numGradients = GetByte();
+                    for (ushort i = 0; i < numGradients; i++)
                     {
                         byte iGrad = GetByte();
                         uint col = GetColor(fWithAlpha);
@@ -903,8 +903,8 @@ namespace Jallavik.ASM.AssetConfig
 
                         for (int nIndex = 0; nIndex < nparams; nIndex++)
                         {
-                            string qq;
-            		        qq = GetString();
+                            string paramName;
+            		        paramName = GetString();
                         }
 	        	        
                         break;
@@ -964,7 +964,7 @@ namespace Jallavik.ASM.AssetConfig
             ushort id;
             id = GetWord();
 
-            int nTmp = (int)m_filePos;
+            int nTableStart = (int)m_filePos;
 
             ushort nOffset;
             nOffset = GetWord();
@@ -986,7 +986,7 @@ namespace Jallavik.ASM.AssetConfig
 
             for (int i = 0; i < nCount; i++)
             {
-                m_filePos = (uint)(nPosTable[i] + nTmp);
+                m_filePos = (uint)(nPosTable[i] + nTableStart);
                 InitBits();
 
                 m_nFillBits = (ushort)GetBits(4);
@@ -1251,8 +1251,8 @@ namespace Jallavik.ASM.AssetConfig
 
             uint nGlyphs = GetWord();
 
-            uint nTmp;
-            nTmp = m_filePos;
+            uint nTableStart;
+            nTableStart = m_filePos;
             if (nGlyphs != 0)
             {
                 // 
@@ -1285,7 +1285,7 @@ namespace Jallavik.ASM.AssetConfig
 
                 for (i = 0; i < nGlyphs; i++)
                 {
-                    m_filePos = nTmp + offsetTable[i];
+                    m_filePos = nTableStart + offsetTable[i];
                     InitBits();
 
                     m_nFillBits = (ushort)GetBits(4);
@@ -1300,7 +1300,7 @@ namespace Jallavik.ASM.AssetConfig
                 }
 
                 // check ...
-                if (m_filePos != (nTmp + codeOffset))
+                if (m_filePos != (nTableStart + codeOffset))
                     return;				// inconsistent (?)
 
                 // is this glyph font?
@@ -1310,7 +1310,7 @@ namespace Jallavik.ASM.AssetConfig
                 m_glyphInfo.Add(id, glyphInfo);
 
                 glyphInfo.piCodeTable = new ushort[nGlyphs];
-                m_filePos = nTmp + codeOffset;
+                m_filePos = nTableStart + codeOffset;
                 for (i = 0; i < nGlyphs; i++)
                 {
                     if ((nFlag & (int)TemplateText.sfontFlagsWideCodes) != 0)
