@@ -111,29 +111,29 @@ namespace Jallavik.ASM.UnknownDocuments
                     destFileName = asset.ID + "." + strExt;
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
+                    strhtml += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
                         + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
                 case InstanceType.version:
-                    strhtml += "<script language=\"JavaScript1.2\" src=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName
+                    strhtml += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName
                         + "EktAsset/ektmassupload.js\"></script>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:330px; width:1px; float:right\"></div>\r\n";
 
                     strhtml += "<script language=\"JavaScript1.2\">\r\n<!--\r\n";
                     strhtml += "if (typeof EktAsset== \"object\")\r\n{\r\nEktAsset.parameters.reset();\r\n";
-                    strhtml += "EktAsset.parameters.path = \"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "EKTASSET/\";\r\n";
+                    strhtml += "EktAsset.parameters.path = \"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/\";\r\n";
                     strhtml += "EktAsset.parameters.editorSetMethod = \"ViewAsset\";\r\n";
                     strhtml += "EktAsset.parameters.Titlebar = \"1\";\r\n";
-                    strhtml += "EktAsset.parameters.Protocol = \"" + ((DisplayMetaData)displayViewMeta).Protocol + "\";\r\n";
-                    strhtml += "EktAsset.parameters.Server = \"" + ((DisplayMetaData)displayViewMeta).ServerName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Protocol = \"" + displayViewMeta.Protocol + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Server = \"" + displayViewMeta.ServerName + "\";\r\n";
                     strhtml += "EktAsset.parameters.File = \"" + JsString(asset.Handle) + "\";\r\n";
                     strhtml += "EktAsset.parameters.AssetID = \"" + asset.ID + "\";\r\n";
                     strhtml += "EktAsset.parameters.VersionID = \"" + JsString(displayViewMeta.Param) + "\";\r\n";
                     strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
-                    strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
-                    strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
                     strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
                     strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
                     strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
@@ -143,22 +143,22 @@ namespace Jallavik.ASM.UnknownDocuments
 
                     break;
                 default:
-                    strhtml += "<script language=\"JavaScript1.2\" src=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName
+                    strhtml += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName
                         + "EktAsset/ektmassupload.js\"></script>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:330px; width:1px; float:right\"></div>\r\n";
 
                     strhtml += "<script language=\"JavaScript1.2\">\r\n<!--\r\n";
                     strhtml += "if (typeof EktAsset== \"object\")\r\n{\r\nEktAsset.parameters.reset();\r\n";
-                    strhtml += "EktAsset.parameters.path = \"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "EKTASSET/\";\r\n";
+                    strhtml += "EktAsset.parameters.path = \"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/\";\r\n";
                     strhtml += "EktAsset.parameters.editorSetMethod = \"ViewAsset\";\r\n";
                     strhtml += "EktAsset.parameters.Titlebar = \"1\";\r\n";
-                    strhtml += "EktAsset.parameters.Protocol = \"" + ((DisplayMetaData)displayViewMeta).Protocol + "\";\r\n";
-                    strhtml += "EktAsset.parameters.Server = \"" + ((DisplayMetaData)displayViewMeta).ServerName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Protocol = \"" + displayViewMeta.Protocol + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Server = \"" + displayViewMeta.ServerName + "\";\r\n";
                     strhtml += "EktAsset.parameters.File = \"" + JsString(asset.Handle) + "\";\r\n";
                     strhtml += "EktAsset.parameters.AssetID = \"" + asset.ID + "\";\r\n";
                     strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
-                    strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
-                    strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
+                    strhtml += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
                     strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
                     strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
                     strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
@@ -186,22 +186,22 @@ namespace Jallavik.ASM.UnknownDocuments
             string strhtml = "";
             string strExt = ConfigManager.GetExtensionFromName(asset.Handle);
 
-            strhtml += "<script language=\"JavaScript1.2\" src=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "EktAsset/ektmassupload.js\"></script>\r\n";
+            strhtml += "<script language=\"JavaScript1.2\" src=\"" + displayViewMeta.Root + displayViewMeta.AppName + "EktAsset/ektmassupload.js\"></script>\r\n";
             strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:330px; width:1px; float:right\"></div>\r\n";
 
             strhtml += "<script language=\"JavaScript1.2\">\r\n<!--\r\n";
             strhtml += "if (typeof EktAsset== \"object\")\r\n{\r\nEktAsset.parameters.reset();\r\n";
-            strhtml += "EktAsset.parameters.path = \"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "EKTASSET/\";\r\n";
+            strhtml += "EktAsset.parameters.path = \"" + displayViewMeta.Root + displayViewMeta.AppName + "EKTASSET/\";\r\n";
             strhtml += "EktAsset.parameters.editorSetMethod = \"ViewAsset\";\r\n";
             strhtml += "EktAsset.parameters.Titlebar = \"1\";\r\n";
-            strhtml += "EktAsset.parameters.Protocol = \"" + ((DisplayMetaData)displayViewMeta).Protocol + "\";\r\n";
-            strhtml += "EktAsset.parameters.Server = \"" + ((DisplayMetaData)displayViewMeta).ServerName + "\";\r\n";
+            strhtml += "EktAsset.parameters.Protocol = \"" + displayViewMeta.Protocol + "\";\r\n";
+            strhtml += "EktAsset.parameters.Server = \"" + displayViewMeta.ServerName + "\";\r\n";
             strhtml += "EktAsset.parameters.File = \"" + JsString(asset.Handle) + "\";\r\n";
             strhtml += "EktAsset.parameters.AssetID = \"" + asset.ID + "\";\r\n";
             strhtml += "EktAsset.parameters.VersionID = \"" + JsString(assetRevision.Handle) + "\";\r\n";
             strhtml += "EktAsset.parameters.TID = \"DownloadAsset\";\r\n";
-            strhtml += "EktAsset.parameters.Application = \"" + ((DisplayMetaData)displayViewMeta).AppName + "\";\r\n";
-            strhtml += "EktAsset.parameters.DomainName = \"" + ((DisplayMetaData)displayViewMeta).MachineName + "\";\r\n";
+            strhtml += "EktAsset.parameters.Application = \"" + displayViewMeta.AppName + "\";\r\n";
+            strhtml += "EktAsset.parameters.DomainName = \"" + displayViewMeta.MachineName + "\";\r\n";
             strhtml += "EktAsset.parameters.FileTypes = \"" + DocumentManagerData.Instance.FileTypes + "\";\r\n";
             strhtml += "EktAsset.parameters.Multiple = \"3\";\r\n";
             strhtml += "EktAsset.create(\"astViewer\", \"99%\", \"99%\");\r\n";
@@ -250,15 +250,15 @@ namespace Jallavik.ASM.UnknownDocuments
                 case InstanceType.publish:
                     // FetchAsset from the public store?
                     destFileName = asset.ID + "." + ConfigManager.GetExtensionFromName(asset.Handle);
-                    strURL = ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName;
+                    strURL = displayViewMeta.Root + UrlHelper.PublishStorageName + destFileName;
                     break;
                 case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
-                    strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
+                    strURL = displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID="
                         + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param);
                     break;
                 default:
-                    strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID=" + asset.ID;
+                    strURL = displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?ID=" + asset.ID;
                     break;
             }
             return (strURL);
@@ -277,7 +277,7 @@ namespace Jallavik.ASM.UnknownDocuments
         {
             string strURL = "";
 
-            strURL = ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
+            strURL = displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID="
                 + asset.ID + "&version=" + WebUtility.UrlEncode(assetRevision.Handle);
             return (strURL);
         }
@@ -322,7 +322,7 @@ namespace Jallavik.ASM.UnknownDocuments
         {
             string strhtml = "";
 
-            strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
+            strhtml = "<a href=\"" + displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID="
                 + asset.ID + "&version=" + WebUtility.UrlEncode(assetRevision.Handle) + "\">" + HtmlText(asset.Handle) + "</a>";
             return (strhtml);
         }
@@ -345,18 +345,18 @@ namespace Jallavik.ASM.UnknownDocuments
                     destFileName = asset.ID + "." + strExt;
                     strhtml += "<title>" + HtmlText(asset.Handle) + "</title>\r\n";
                     strhtml += "<table width=\"100%\" height=\"100%\">\r\n<tr><td>\r\n<div style=\"height:500px; width:1px; float:right\"></div>\r\n";
-                    strhtml += "<iframe src=\"" + ((DisplayMetaData)displayViewMeta).Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
+                    strhtml += "<iframe src=\"" + displayViewMeta.Root + UrlHelper.PublishStorageName + destFileName + "\" title=\"" + HtmlText(asset.Handle)
                         + "\" width=\"100%\" height=\"100%\" frameborder=\"0\" marginwidth=\"0\" marginheight=\"0\" scrolling=\"yes\"></iframe>\r\n";
                     strhtml += "<div style=\"height:1px; width:550px; clear:both; overflow:hidden\"></div>\r\n</td></tr>\r\n</table>\r\n ";
 
                     break;
                 case InstanceType.version:
                     // DownloadAsset.aspx?history=true&ID=1&version=1_-1 &param.InstanceType=History
-                    strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?history=true&ID="
+                    strhtml = "<a href=\"" + displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?history=true&ID="
                         + asset.ID + "&version=" + WebUtility.UrlEncode(displayViewMeta.Param) + "\">" + HtmlText(asset.Handle) + "</a>";
                     break;
                 default:
-                    strhtml = "<a href=\"" + ((DisplayMetaData)displayViewMeta).Root + ((DisplayMetaData)displayViewMeta).AppName + "DownloadAsset.aspx?ID="
+                    strhtml = "<a href=\"" + displayViewMeta.Root + displayViewMeta.AppName + "DownloadAsset.aspx?ID="
                         + asset.ID + "\">" + HtmlText(asset.Handle) + "</a>";
                     break;
             }
