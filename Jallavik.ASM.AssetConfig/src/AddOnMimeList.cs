@@ -27,13 +27,9 @@ namespace Jallavik.ASM.AssetConfig
 				return retVal;
 			}
 			set {
-				AddOnMime[] local;
-
-				local = value;
-
 				Clear();
-				for (int i = 0; i < local.Length; i++) {
-					Add(local[i]);
+				for (int i = 0; i < value.Length; i++) {
+					Add(value[i]);
 				}
 			}
 		}

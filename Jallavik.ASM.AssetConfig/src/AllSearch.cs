@@ -37,9 +37,7 @@ namespace Jallavik.ASM.AssetConfig
 					}
 				}
    
-				string t = string.Join(" ",words);
-
-				command += String.Format(sFormat,t);
+				command += String.Format(sFormat, string.Join(" ", words));
 			}
 			if (metadata != null && metadata.Length > 0)
 			{

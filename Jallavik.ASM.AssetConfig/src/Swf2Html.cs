@@ -313,8 +313,7 @@ namespace Jallavik.ASM.AssetConfig
 
         public Boolean GetSwfMetaData()
         {
-            Boolean b = ConvertSwf2Html();
-            return b;
+            return ConvertSwf2Html();
         }
 
         private ushort GetTag()
@@ -322,8 +321,7 @@ namespace Jallavik.ASM.AssetConfig
             m_tagStart = m_filePos;
             m_tagZero = m_tagStart;
 
-            ushort nTag = GetWord();
-            ushort tag = nTag;
+            ushort tag = GetWord();
             
             uint nLen = (uint)(tag & 0x3f);
 
@@ -1617,17 +1615,12 @@ namespace Jallavik.ASM.AssetConfig
         }
         private int ReadInput(byte[] buffer, int count)
         {
-            int nRead;
-            nRead = m_inputFile.Read(buffer, 0, count);
-            return nRead;
+            return m_inputFile.Read(buffer, 0, count);
         }
 
         private int ReadInput(byte[] buffer, int count, int offset)
         {
-            int nRead;
-
-            nRead = m_inputFile.Read(buffer, offset, count);
-            return nRead;
+            return m_inputFile.Read(buffer, offset, count);
         }
 
         private void PutString(string str)

@@ -12,8 +12,7 @@ namespace Jallavik.ASM.OfficeDocuments
         public override bool Retrieve(AssetData asset, InstanceType instanceType, string param, string destFileName)
         {
             OfficeAsset oAsset = new OfficeAsset(asset);
-            bool success = oAsset.Retrieve(asset, instanceType, param, destFileName);
-            return success;
+            return oAsset.Retrieve(asset, instanceType, param, destFileName);
         }
 
         public override string GetEditUI(AssetData asset, DisplayMetaData displayData)
